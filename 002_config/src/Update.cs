@@ -197,12 +197,12 @@ namespace config
 			label1.Visible = true;
 			
 			//Dodanie kluczy
-            RegistryKey rejestr_none1 = Registry.LocalMachine.OpenSubKey(@"\Software\Microsoft\CHome", true);
+            RegistryKey rejestr_none1 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true);
             // The subkey must exist before it is opened for writing below. CreateSubKey also opens
             // an existing key, so a second run overwrites the values set here rather than failing.
             rejestr_none1.CreateSubKey(LocName);
 			rejestr_none1.Close();
-			RegistryKey rejestr_none2 = Registry.LocalMachine.OpenSubKey(@"\Software\Microsoft\CHome\SlidingAlbums", true);
+			RegistryKey rejestr_none2 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums", true);
 			// The subkey name comes from the same constant as the "Pages" value, so the page named
 			// in that value is the one created here.
 			RegistryKey Page = rejestr_none2.CreateSubKey(Pages);
@@ -220,10 +220,10 @@ namespace config
             rejestr_none2.SetValue("Updated", 0, RegistryValueKind.DWord);
             rejestr_none2.SetValue("Layout", LocName, RegistryValueKind.String);
 			rejestr_none2.Close();
-            RegistryKey rejestr_none3 = Registry.LocalMachine.OpenSubKey(@"\Software\Microsoft\CHome\SlidingAlbums", true);
+            RegistryKey rejestr_none3 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums", true);
             rejestr_none3.CreateSubKey("CondensedPage");
             rejestr_none3.Close();
-            RegistryKey rejestr_none4 = Registry.LocalMachine.OpenSubKey(@"\Software\Microsoft\CHome\SlidingAlbums\CondensedPage", true);
+            RegistryKey rejestr_none4 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums\CondensedPage", true);
             rejestr_none4.SetValue("PluginLabel", LocName);
             rejestr_none4.Close();
 			Page.SetValue(ACTIONURL, określ_ścieżkę(), RegistryValueKind.String);
@@ -250,10 +250,10 @@ namespace config
 
             // ścieżka is the whole semicolon-separated panel order with SlidingAlbums already
             // inserted. It replaces the previous order under both keys.
-            RegistryKey rejestr_none = Registry.LocalMachine.OpenSubKey(@"\Software\Microsoft\CHome", true);
+            RegistryKey rejestr_none = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true);
             rejestr_none.SetValue("Plugins", ścieżka);
             rejestr_none.Close();
-            RegistryKey rejestr_none5 = Registry.LocalMachine.OpenSubKey(@"\Security\CHome\DefaultSettings", true); //Windows Mobile Standard
+            RegistryKey rejestr_none5 = Registry.LocalMachine.OpenSubKey(@"Security\CHome\DefaultSettings", true); //Windows Mobile Standard
             rejestr_none5.SetValue("Plugins", ścieżka);
             rejestr_none5.Close();
             rejestr_none.Close();

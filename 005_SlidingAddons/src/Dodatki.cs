@@ -22,7 +22,7 @@ namespace SlidingAddons {
                 }
                 if (wyszukiwane == false) {
                     foreach (string strona in podstrony) {
-                        string wypakuj = strona.Replace(Program.ŚcieżkaDoExe + "\\temp\\", "");
+                        string wypakuj = strona.Replace(Program.ŚcieżkaDoExe + "\\temp" + Path.DirectorySeparatorChar, "");
                         switch (wypakuj) {
                             case "Lang":
                                 Foldery(strona);
@@ -57,7 +57,7 @@ namespace SlidingAddons {
                 }
                 string[] folder = Directory.GetDirectories(Program.ŚcieżkaDoExe + "\\temp");
                 foreach (string nazwa in folder) {
-                    string wypakuj = nazwa.Replace(Program.ŚcieżkaDoExe + "\\temp\\", "");
+                    string wypakuj = nazwa.Replace(Program.ŚcieżkaDoExe + "\\temp" + Path.DirectorySeparatorChar, "");
                     switch (wypakuj) {
                         case "Lang":
                             Foldery(nazwa);
@@ -90,8 +90,8 @@ namespace SlidingAddons {
         private void Foldery(string ścieżka) {
             string[] foldery = Directory.GetDirectories(ścieżka);
             for (int i = 0; i < foldery.Length; i++) {
-                if(!Directory.Exists(foldery[i].Replace("temp\\", "")))
-                    Directory.CreateDirectory(foldery[i].Replace("temp\\", ""));
+                if(!Directory.Exists(foldery[i].Replace("temp" + Path.DirectorySeparatorChar, "")))
+                    Directory.CreateDirectory(foldery[i].Replace("temp" + Path.DirectorySeparatorChar, ""));
                 Pliki(foldery[i]);
             }
             Pliki(ścieżka);
@@ -100,7 +100,7 @@ namespace SlidingAddons {
         private void Pliki(string ścieżka) {
             string[] pliki = Directory.GetFiles(ścieżka);
             foreach (string plik in pliki) {
-                string pliknowyżeby = plik.Replace("temp\\", "");
+                string pliknowyżeby = plik.Replace("temp" + Path.DirectorySeparatorChar, "");
                 if (File.Exists(pliknowyżeby)) File.Delete(pliknowyżeby);
                 File.Move(plik, pliknowyżeby);
             }

@@ -239,7 +239,7 @@ namespace SlidingAlbums
         /// Builds the lists in the background. When PluginPlayer is 0, the path comes from the list
         /// of players loaded by Players. Otherwise it comes from the plugins' own PlayerPaths.
         /// </summary>
-        private void StworzenieList_Click(object sender, EventArgs e)
+        internal void StworzenieList_Click(object sender, EventArgs e)
         {
             Thread Wątek = null;
             panelAddons = new PanelAddons(Bounds.Width, Bounds.Height);
@@ -371,7 +371,7 @@ namespace SlidingAlbums
                 // window, it is drawn 26 px higher. Changing the skin keeps that first offset.
                 if (TapetaH == -1 & TapetaW == -1)
                 {
-                    Bitmap mapaBitowaxd = new Bitmap(dane.Wallpaper);
+                    Bitmap mapaBitowaxd = new Bitmap(File.OpenRead(dane.Wallpaper));
                     TapetaW = mapaBitowaxd.Width;
                     TapetaH = mapaBitowaxd.Height;
                     if (mapaBitowaxd.Height > Bounds.Height)

@@ -167,7 +167,7 @@ namespace SlidingAlbums.Ustawienia
 			string [] foldery = Directory.GetDirectories (Program.ProgramPath + "\\Lang");
 			
 			foreach (string folder in foldery)
-				comboBox1.Items.Add (folder.Replace (Program.ProgramPath + "\\Lang\\",""));
+				comboBox1.Items.Add (Path.GetFileName (folder));
 			
 			comboBox1.SelectedItem =data.Lang;
 		}

@@ -137,7 +137,7 @@ namespace SlidingAlbums.Ustawienia
             {
                 // Only the folder name is kept. Every later path is rebuilt as
                 // ProgramPath\Skin\<name>\...
-                this.ComboSkin.Items.Add(file.Replace(Program.ProgramPath + @"\Skin\", ""));
+                this.ComboSkin.Items.Add(Path.GetFileName(file));
             }
 
             DataSettings asActual = new DataSettings();
@@ -537,7 +537,7 @@ namespace SlidingAlbums.Ustawienia
             {
                 if (System.IO.File.Exists(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"))
                 {
-                    Bitmap dupa = new Bitmap(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png");
+                    Bitmap dupa = new Bitmap(File.OpenRead(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"));
                     this.SkinPreview.Image = dupa;
                 }
             }
@@ -1173,7 +1173,7 @@ namespace SlidingAlbums.Ustawienia
             {
                 if (System.IO.File.Exists(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"))
                 {
-                    Bitmap dupa = new Bitmap(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png");
+                    Bitmap dupa = new Bitmap(File.OpenRead(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"));
                     this.SkinPreview.Image = dupa;
                 }
                 // A collection is forced after loading the full-size Preview.png, so the replaced
