@@ -31,7 +31,7 @@ if [ ! -d "$install" ]; then
   if [ $standard = 1 ]; then
     cp "$here/Windows/home.scheme" "$root/Windows/"
     key "$hklm/software/microsoft/chome" "$(value Plugins string "$plugins")"
-    key "$hkcu/controlpanel/home" "$(value BgImage string 'Windows\wallpaper.jpg')" "$(value Scheme string 'Windows\home.scheme')"
+    key "$hkcu/controlpanel/home" "$(value BgImage string 'Windows\wallpaper.jpg')" "$(value Scheme string "$root/Windows/home.scheme")"
   else
     key "$hklm/software/microsoft/chome" "$(value Plugins string "$plugins")" "$(value DefaultXML string 'Windows\Titanium_480x800.cpr')"
     key "$hkcu/controlpanel/home" "$(value BgImage string 'Windows\wallpaper.jpg')"

@@ -133,14 +133,14 @@ namespace SlidingAlbums
                 catch { Format = "asx"; }
                 try { PluginPlayer = (Convert.ToInt16(klucz.GetValue("PluginPlayer").ToString())); }
                 catch { PluginPlayer = 1; }
-                // These values are converted without ToString, so a missing value becomes 0 and
-                // the default is not used; the other reads throw and take their defaults.
-                try { TitleText = Convert.ToInt16(klucz.GetValue("TitleText")); }
+                try { TitleText = Convert.ToInt16(klucz.GetValue("TitleText").ToString()); }
                 catch { TitleText = 3; }
-                try { MainText = Convert.ToInt16(klucz.GetValue("MainText")); }
+                try { MainText = Convert.ToInt16(klucz.GetValue("MainText").ToString()); }
                 catch { MainText = 1; }
-                try { SmallerText = Convert.ToInt16(klucz.GetValue("SmallerText")); }
+                try { SmallerText = Convert.ToInt16(klucz.GetValue("SmallerText").ToString()); }
                 catch { SmallerText = 2; }
+                // Sort and NextAlbum are converted without ToString, so a missing value becomes 0
+                // and the default is not used; the other reads throw and take their defaults.
                 try { Sort = Convert.ToInt16(klucz.GetValue("Sort")); }
                 catch { Sort = 1; }
                 try { Skin = klucz.GetValue("Skin").ToString(); }

@@ -76,8 +76,8 @@ namespace SlidingAlbums
                     }
                     // A path not found as given is tried again under "Storage Card\"; if neither
                     // exists, the player is dropped.
-                    if (File.Exists(t.Path)) { ListaOdtwarzaczy.Add(t); }
-                    else if (File.Exists("Storage Card\\" + t.Path))
+                    if (File.Exists(t.Path.Replace('\\', System.IO.Path.DirectorySeparatorChar))) { ListaOdtwarzaczy.Add(t); }
+                    else if (File.Exists(("Storage Card\\" + t.Path).Replace('\\', System.IO.Path.DirectorySeparatorChar)))
                     {
                         t.Path = "Storage Card\\" + t.Path;
                         ListaOdtwarzaczy.Add(t);

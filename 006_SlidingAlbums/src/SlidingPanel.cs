@@ -187,10 +187,12 @@ namespace SlidingAlbums
             Wykonaj(conn, "DELETE FROM Albums");
             Wykonaj(conn, "DELETE FROM Covers");
 
-            string[] pliki = Directory.Exists(ds.MusicPath)
-                ? Directory.GetFiles(ds.MusicPath, "*", SearchOption.AllDirectories).Where(p => RozszerzeniaMuzyki.Contains(Path.GetExtension(p).ToLower())).ToArray()
+            // The music path is relative to the device root, with the phone's separators.
+            string muzyka = ds.MusicPath.Replace('\\', Path.DirectorySeparatorChar);
+            string[] pliki = Directory.Exists(muzyka)
+                ? Directory.GetFiles(muzyka, "*", SearchOption.AllDirectories).Where(p => RozszerzeniaMuzyki.Contains(Path.GetExtension(p).ToLower())).ToArray()
                 : new string[0];
-            HashSet<string> albumy = new HashSet<string>();
+            HashSet<string> albumyZOkładką = new HashSet<string>();
             ZmieńTłoD progressD = new ZmieńTłoD(ZmieńTło);
             for (int i = 0; i < pliki.Length; i++)
             {
@@ -215,12 +217,16 @@ namespace SlidingAlbums
                 Wykonaj(conn, "INSERT INTO Albums (Artist, Album, FilePath) VALUES (@artist, @album, @path)",
                     artist, album, pliki[i].Replace('/', '\\').TrimStart('\\').Replace("'", "''"));
 
-                if (albumy.Add(artist + "\n" + album))
+                // An album's cover is looked for with each of its tracks until one is found.
+                if (!albumyZOkładką.Contains(artist + "\n" + album))
                 {
-                    string okładka = ZapiszOkładkę(Path.GetDirectoryName(pliki[i]), obrazek, albumy.Count);
+                    string okładka = ZapiszOkładkę(Path.GetDirectoryName(pliki[i]), obrazek, albumyZOkładką.Count + 1);
                     if (okładka != "")
+                    {
+                        albumyZOkładką.Add(artist + "\n" + album);
                         Wykonaj(conn, "INSERT INTO Covers (Artist, Album, CoverPath) VALUES (@artist, @album, @path)",
                             artist, album, okładka.Replace("'", "''"));
+                    }
                 }
             }
             conn.Close();

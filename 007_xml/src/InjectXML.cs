@@ -28,7 +28,7 @@ namespace xml
             XmlDocument plgFileXml) {
             // Add the desired panel layout to a cpr file.
 
-            String cprFile = String.Format("Windows\\Titanium_{0}x{1}.cpr", screenWidth, screenHeight);
+            String cprFile = String.Format("Windows{2}Titanium_{0}x{1}.cpr", screenWidth, screenHeight, System.IO.Path.DirectorySeparatorChar);
             // With no form file for this resolution, nothing is loaded or saved.
             if (!System.IO.File.Exists(cprFile))
                 return;

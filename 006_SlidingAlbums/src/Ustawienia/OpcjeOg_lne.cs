@@ -213,7 +213,7 @@ namespace SlidingAlbums.Ustawienia
 			
 			// Nothing is written unless the folder exists. On a bad path the form stays open with
 			// a message.
-			if (Directory.Exists(path))
+			if (Directory.Exists(path.Replace('\\', Path.DirectorySeparatorChar)))
 			{
 				RegistryKey rejestr;
 				rejestr = Registry.CurrentUser.OpenSubKey("Software\\SlidingAlbums",true);
