@@ -14,11 +14,17 @@ public class MainWindowTests
     /// <summary>A new window, with the event that ends the jobs handled by it alone.</summary>
     public static SlidingAlbums.SlidingAlbums NewWindow()
     {
-        typeof(SlidingAlbums.SlidingAlbums).GetField("BazaUaktualniona", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ForgetWindows();
         SlidingAlbums.SlidingAlbums window = new SlidingAlbums.SlidingAlbums();
         window.Show();
         Application.DoEvents();
         return window;
+    }
+
+    /// <summary>Drops the handlers of the windows that earlier tests closed.</summary>
+    public static void ForgetWindows()
+    {
+        typeof(SlidingAlbums.SlidingAlbums).GetField("BazaUaktualniona", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     public static MenuItem Item(Form window, params int[] path)
