@@ -99,6 +99,12 @@ public static class Device
             throw new Exception("on the window's thread: " + error.Message, error);
     }
 
+    /// <summary>A click on the control, as the user's.</summary>
+    public static void Click(Control control)
+    {
+        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+    }
+
     /// <summary>Handles the window's messages until done() holds.</summary>
     public static void Pump(Func<bool> done, int seconds = 60)
     {

@@ -16,7 +16,9 @@ public class PanelTests
 {
     const string PanelKey = @"Software\Microsoft\CHome\SlidingAlbums";
 
-    public PanelTests()
+    public PanelTests() { EmptyDevice(); }
+
+    internal static void EmptyDevice()
     {
         Device.Reset();
         if (Directory.Exists(Device.Music)) Directory.Delete(Device.Music, true);
@@ -27,7 +29,7 @@ public class PanelTests
     }
 
     /// <summary>A short MPEG audio file with the given tags.</summary>
-    static void Track(string folder, string file, string artist, string album, byte[] picture = null)
+    internal static void Track(string folder, string file, string artist, string album, byte[] picture = null)
     {
         string path = Path.Combine(Device.Music, folder, file);
         Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -56,7 +58,7 @@ public class PanelTests
     }
 
     /// <summary>Two albums: Queen's with a cover in its folder, Abba's with a quote in its title.</summary>
-    static void TwoAlbums()
+    internal static void TwoAlbums()
     {
         Track("Queen", "01.mp3", "Queen", "Greatest Hits");
         Track("Queen", "02.mp3", "Queen", "Greatest Hits");
@@ -65,7 +67,7 @@ public class PanelTests
     }
 
     /// <summary>Runs a menu job of the window and waits until it has given the menus back.</summary>
-    static void Job(SlidingAlbums.SlidingAlbums window, params int[] item)
+    internal static void Job(SlidingAlbums.SlidingAlbums window, params int[] item)
     {
         MenuItem menu = MainWindowTests.Item(window, item);
         menu.PerformClick();
@@ -87,7 +89,7 @@ public class PanelTests
         return rows;
     }
 
-    static string Page(string page, string value)
+    internal static string Page(string page, string value)
     {
         using (RegistryKey k = Registry.LocalMachine.OpenSubKey(PanelKey + "\\" + page))
             return k == null ? null : (string)k.GetValue(value);
