@@ -12,7 +12,7 @@ public class MainWindowTests
     public MainWindowTests() { Device.Reset(); }
 
     /// <summary>A new window, with the event that ends the jobs handled by it alone.</summary>
-    public static SlidingAlbums.SlidingAlbums NewWindow()
+    internal static SlidingAlbums.SlidingAlbums NewWindow()
     {
         ForgetWindows();
         SlidingAlbums.SlidingAlbums window = new SlidingAlbums.SlidingAlbums();
@@ -22,12 +22,12 @@ public class MainWindowTests
     }
 
     /// <summary>Drops the handlers of the windows that earlier tests closed.</summary>
-    public static void ForgetWindows()
+    internal static void ForgetWindows()
     {
         typeof(SlidingAlbums.SlidingAlbums).GetField("BazaUaktualniona", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
-    public static MenuItem Item(Form window, params int[] path)
+    internal static MenuItem Item(Form window, params int[] path)
     {
         Menu m = window.Menu;
         foreach (int i in path) m = m.MenuItems[i];

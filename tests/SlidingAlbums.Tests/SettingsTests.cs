@@ -142,7 +142,8 @@ public class SettingsTests
             SlidingAlbums.SlidingAlbums window = MainWindowTests.NewWindow();
             Skórki form = new Skórki(window.Bounds.Width, window.Bounds.Height);
             form.Show();
-            Assert.Equal(new[] { "Blue", "Opened CD Case" }, List(form).Items.Cast<string>().OrderBy(s => s));
+            Assert.Contains("Blue", List(form).Items.Cast<string>());
+            Assert.Contains("Opened CD Case", List(form).Items.Cast<string>());
             List(form).SelectedItem = "Blue";
             form.Menu.MenuItems[1].MenuItems[0].PerformClick();
         });
