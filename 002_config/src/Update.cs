@@ -123,11 +123,11 @@ namespace config
         /// </summary>
         public string określ_ścieżkę()
         {
-            if (File.Exists(@"Program Files\SlidingAlbums\SlidingAlbums.exe"))
+            if (File.Exists(@"Program Files\SlidingAlbums\SlidingAlbums.exe".Replace('\\', Path.DirectorySeparatorChar)))
             {
                 return @"Program Files\SlidingAlbums\SlidingAlbums.exe";
             }
-            else if (File.Exists(@"Storage Card\Program Files\SlidingAlbums\SlidingAlbums.exe"))
+            else if (File.Exists(@"Storage Card\Program Files\SlidingAlbums\SlidingAlbums.exe".Replace('\\', Path.DirectorySeparatorChar)))
             {
                 return @"Storage Card\Program Files\SlidingAlbums\SlidingAlbums.exe";
             }

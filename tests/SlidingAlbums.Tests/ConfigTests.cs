@@ -67,6 +67,7 @@ public class ConfigTests
         Assert.Equal("{F0A1B246-6E64-40cd-8E15-347D29FF6F18}", Value(@"Software\Microsoft\CHome\SlidingAlbums", "GUID"));
         Assert.Equal("Page1", Value(@"Software\Microsoft\CHome\SlidingAlbums", "Pages"));
         Assert.Equal("Configuration", Value(@"Software\Microsoft\CHome\SlidingAlbums\Page1", "TEXT1"));
+        Assert.Equal(@"Program Files\SlidingAlbums\SlidingAlbums.exe", Value(@"Software\Microsoft\CHome\SlidingAlbums\Page1", "ACTIONURL"));
         Assert.Equal("SlidingAlbums", Value(@"Software\Microsoft\CHome\SlidingAlbums\CondensedPage", "PluginLabel"));
         XmlDocument plg = new XmlDocument();
         plg.Load(Path.Combine(Device.Install, "CHome", "logo.plg"));
