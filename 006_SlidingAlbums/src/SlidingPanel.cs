@@ -190,7 +190,7 @@ namespace SlidingAlbums
             // The music path is relative to the device root, with the phone's separators.
             string muzyka = ds.MusicPath.Replace('\\', Path.DirectorySeparatorChar);
             string[] pliki = Directory.Exists(muzyka)
-                ? Directory.GetFiles(muzyka, "*", SearchOption.AllDirectories).Where(p => RozszerzeniaMuzyki.Contains(Path.GetExtension(p).ToLower())).ToArray()
+                ? Directory.GetFiles(muzyka, "*", SearchOption.AllDirectories).Where(p => RozszerzeniaMuzyki.Contains(Path.GetExtension(p).ToLower())).OrderBy(p => p, StringComparer.Ordinal).ToArray()
                 : new string[0];
             HashSet<string> albumyZOkładką = new HashSet<string>();
             ZmieńTłoD progressD = new ZmieńTłoD(ZmieńTło);

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -126,6 +127,8 @@ public class PanelTests
     public void CreateListsWritesAnAsxListAndAPagePerAlbum()
     {
         TwoAlbums();
+        Track("Queen", "04.mp3", "Queen", "Greatest Hits");
+        Track("Queen", "03.mp3", "Queen", "Greatest Hits");
         Device.OnUiThread(() =>
         {
             SlidingAlbums.SlidingAlbums window = MainWindowTests.NewWindow();
@@ -134,7 +137,8 @@ public class PanelTests
         });
         string asx = File.ReadAllText(Path.Combine(Device.Music, "1.asx"));
         Assert.Contains("<Ref href = \"\\Storage Card\\Music\\Abba\\01.mp3\"/>", asx);
-        Assert.Equal(2, File.ReadAllText(Path.Combine(Device.Music, "2.asx")).Split(new[] { "<Entry>" }, StringSplitOptions.None).Length - 1);
+        // The album's tracks in the order of their names, not of the file system.
+        Assert.Equal(new[] { "01", "02", "03", "04" }, Regex.Matches(File.ReadAllText(Path.Combine(Device.Music, "2.asx")), @"<Entry>\s*<Ref href = ""\\Storage Card\\Music\\Queen\\(\d+)\.mp3""").Cast<Match>().Select(m => m.Groups[1].Value));
 
         Assert.Equal("Page1;Page2", Registry.LocalMachine.OpenSubKey(PanelKey).GetValue("Pages"));
         Assert.Equal(new[] { "1", "Abba", "Don't Stop" }, new[] { "SlidingTracks", "SlidingArtist", "SlidingAlbum" }.Select(v => Page("Page1", v)));
