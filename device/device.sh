@@ -44,5 +44,6 @@ fi
 [ $# -gt 0 ] || exit 0
 program=$1; shift
 cd "$root"
-export HOME="$root/home" MONO_REGISTRY_PATH="$root/registry" MONO_IOMAP=all
+# MONO_PATH: a program that another starts with the phone's path (…\SlidingAlbums.exe) finds its libraries.
+export HOME="$root/home" MONO_REGISTRY_PATH="$root/registry" MONO_IOMAP=all MONO_PATH="$install"
 exec mono "$install/$program" "$@"

@@ -1,6 +1,7 @@
 // Stand-in for System.Data.SqlServerCe (SQL Server Compact), which is not served for this host.
 // It keeps the members SlidingAlbums calls and hands every call on to Mono.Data.Sqlite: the .sdf
 // named by "Data Source=" is an SQLite file, its path's phone separators mapped to the host's.
+// As on the phone, only SqlCeEngine.CreateDatabase makes a database; opening a missing one fails.
 using System;
 using System.Data;
 using System.IO;
@@ -10,10 +11,11 @@ namespace System.Data.SqlServerCe
 {
     static class SqlCePath
     {
-        // "Data Source=\Program Files\...\Albums.sdf" -> the same path with the host's separator.
+        // "Data Source=\Program Files\...\Albums.sdf" -> the same path with the host's separator,
+        // and a missing file is not created on opening.
         public static string Map(string connectionString)
         {
-            return connectionString.Replace('\\', Path.DirectorySeparatorChar);
+            return connectionString.Replace('\\', Path.DirectorySeparatorChar) + ";FailIfMissing=True";
         }
     }
 

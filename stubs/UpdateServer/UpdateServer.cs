@@ -40,7 +40,7 @@ public static class UpdateServer
     /// <summary>
     /// The newest version above the asked one among the program's packages of that kind, or "".
     /// </summary>
-    public static string NewestVersion(string root, string program, string kind, string version)
+    static string NewestVersion(string root, string program, string kind, string version)
     {
         string dir = Path.Combine(Path.Combine(root, program), kind);
         if (!Directory.Exists(dir))

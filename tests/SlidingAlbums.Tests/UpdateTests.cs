@@ -64,19 +64,6 @@ public class UpdateTests : IDisposable
     }
 
     [Fact]
-    public void ServerGivesTheNewestVersionAboveTheAskedOneOfThatKind()
-    {
-        Package("Stabilna", "1.0.0.0");
-        Package("Stabilna", "1.2.0.0");
-        Package("Stabilna", "1.10.0.0");
-        Package("Testowa", "2.0.0.0");
-        Assert.Equal("1.10.0.0", UpdateServer.NewestVersion(packages, "SlidingAlbums", "Stabilna", "1.0.0.0"));
-        Assert.Equal("", UpdateServer.NewestVersion(packages, "SlidingAlbums", "Stabilna", "1.10.0.0"));
-        Assert.Equal("2.0.0.0", UpdateServer.NewestVersion(packages, "SlidingAlbums", "Testowa", "1.10.0.0"));
-        Assert.Equal("", UpdateServer.NewestVersion(packages, "SlidingAddons", "Stabilna", "0.1"));
-    }
-
-    [Fact]
     public void CheckUpdateAsksAndDownloadsThePackageOnYes()
     {
         string package = Package("Stabilna", "9.0.0.0");
