@@ -14,7 +14,7 @@ namespace config
         static void Main(string[] args)
         {
             Application.Run(new lista(Język())); //pokazuje formularz z wyborem panelu
-            Application.Run(new Update(Język(), PełnaŚcieżka, IndeksWyboru)); //dodaje wtyczkę do cHome
+            new Update(Język(), PełnaŚcieżka, IndeksWyboru); //dodaje wtyczkę do cHome (zamyka się sam)
         }
         public static string PełnaŚcieżka; //pomocnicza zmienna, przez klasę Update
         public static int IndeksWyboru; //pomocnicza zmienna, przez klasę Update
