@@ -100,6 +100,7 @@ namespace SlidingAlbums
                 th.Start();
             }
             InitializeComponent();
+            Bounds = Screen.PrimaryScreen.WorkingArea; // host: a maximized form has this size before it is shown
 
             // 192 is the double-DPI scale (2 × 96). Every other DPI is treated as 1×, so all pixel
             // sizes below are multiplied by 1 or 2.
@@ -438,6 +439,7 @@ namespace SlidingAlbums
         {
             Ustawienia.Skórki skóra = new Ustawienia.Skórki(Bounds.Width, Bounds.Height);
             skóra.ShowDialog();
+            skóra.Dispose();
             OdświeżTło();
             GC.Collect();
         }
@@ -446,6 +448,7 @@ namespace SlidingAlbums
         {
             OpcjeOgólne ogólne = new Ustawienia.OpcjeOgólne();
             ogólne.ShowDialog();
+            ogólne.Dispose();
             GC.Collect();
         }
 
@@ -542,6 +545,7 @@ namespace SlidingAlbums
             ChooseLang lang = new Ustawienia.ChooseLang();
 
             lang.ShowDialog();
+            lang.Dispose();
             ZastosujJęzyk();
             GC.Collect();
         }

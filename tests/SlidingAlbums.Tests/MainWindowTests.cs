@@ -47,6 +47,8 @@ public class MainWindowTests
             Assert.Equal("Stwórz listy", Item(window, 0).Text);
             Assert.Equal("Więcej", Item(window, 1).Text);
             Bitmap shown = (Bitmap)window.Tło.Image;
+            // The window manager maximizes the window to the working area: the first picture has its size.
+            Assert.Equal(Screen.PrimaryScreen.WorkingArea.Size, shown.Size);
             Color wallpaper = shown.GetPixel(2, 2);
             Assert.True(wallpaper.B > wallpaper.R, "the wallpaper's blue is drawn");
             // The panel band starts at offsetPanelu; the logo lies over it.
