@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
+using System.Security;
 using System.Data.SqlServerCe;
 using System.Data.OleDb;
 using System.Data;
@@ -165,7 +166,7 @@ namespace SlidingAlbums.Wtyczki
                     // of appending to it.
                     sw = new StreamWriter(nazwaPlaylisty, false);
                     sw.WriteLine(@"<Asx Version = ""3.0"" >");
-                    sw.WriteLine(@"<Title> " + myDataSet.Tables[0].Rows[ww][1] + "</Title>");
+                    sw.WriteLine(@"<Title> " + SecurityElement.Escape(myDataSet.Tables[0].Rows[ww][1].ToString()) + "</Title>");
                     sw.WriteLine();
                     sw.WriteLine(@"<Param Name = ""encoding"" Value = ""UTF-8"" />");
                     sw.WriteLine();
@@ -181,7 +182,7 @@ namespace SlidingAlbums.Wtyczki
                         // backslash added, so every Ref is rooted at the device root.
                         String filepath = @"\" + r1["FilePath"].ToString().Replace("''", "'");
                         sw.WriteLine(@"<Entry>");
-                        sw.WriteLine("<Ref href = \"" + filepath + "\"/>");
+                        sw.WriteLine("<Ref href = \"" + SecurityElement.Escape(filepath) + "\"/>");
                         sw.WriteLine(@"</Entry>");
                         sw.WriteLine();
                         totalTracksForPlaylist++;
@@ -189,6 +190,8 @@ namespace SlidingAlbums.Wtyczki
 
                     sw.WriteLine(@"</Asx>");
                     sw.Close();
+                    r1.Dispose();
+                    cmd.Dispose();
 
                     string CommandText2 = "SELECT CoverPath FROM Covers WHERE ([Artist] = @artist) AND ([Album] = @album)";
                     SqlCeCommand cmd2 = new SqlCeCommand(CommandText2, conn);
@@ -202,6 +205,8 @@ namespace SlidingAlbums.Wtyczki
                     {
                         coverPath = r2["CoverPath"].ToString().Replace("''", "'");
                     }
+                    r2.Dispose();
+                    cmd2.Dispose();
 
                     string sSortOrder_ = "";
 

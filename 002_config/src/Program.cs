@@ -48,6 +48,7 @@ namespace config
             int j;
             RegistryKey nls = Registry.LocalMachine.OpenSubKey(@"nls");
             j = Convert.ToInt16(nls.GetValue("DefaultLCID")); //zamiana tekstu na liczbę
+            nls.Close();
             if (j == 1045)
             {
                 return 415; //polski

@@ -138,6 +138,7 @@ namespace config
             int j;
             RegistryKey nls = Registry.LocalMachine.OpenSubKey(@"nls");
             j = Convert.ToInt16(nls.GetValue("DefaultLCID"));
+            nls.Close();
             if (j == 1045)
             {
                 return 415; //polski
@@ -254,8 +255,11 @@ namespace config
             rejestr_none.SetValue("Plugins", ścieżka);
             rejestr_none.Close();
             RegistryKey rejestr_none5 = Registry.LocalMachine.OpenSubKey(@"Security\CHome\DefaultSettings", true); //Windows Mobile Standard
-            rejestr_none5.SetValue("Plugins", ścieżka);
-            rejestr_none5.Close();
+            if (rejestr_none5 != null)
+            {
+                rejestr_none5.SetValue("Plugins", ścieżka);
+                rejestr_none5.Close();
+            }
             rejestr_none.Close();
 
 			label4.Visible = true;
@@ -286,6 +290,7 @@ namespace config
         {
             RegistryKey chome = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome");
             string[] sub_keys = chome.GetValueNames();
+            chome.Close();
             if (Array.Exists(sub_keys, element => element == "DefaultXML"))
             {
                 //WM Professional
@@ -392,7 +397,7 @@ namespace config
                         XmlDocument document = new XmlDocument();
                         document.XmlResolver = null;
                         document.Load(scheme);
-                        for (XmlElement plugin = (XmlElement)document.SelectSingleNode("home/plugin"); plugin != null; plugin = (XmlElement)plugin.NextSibling)
+                        for (XmlElement plugin = (XmlElement)document.SelectSingleNode("home/plugin"); plugin != null; plugin = (XmlElement)plugin.SelectSingleNode("following-sibling::*[1]"))
                         {
                             if (plugin.HasAttribute("clsid"))
                             {

@@ -164,6 +164,8 @@ namespace SlidingAlbums.Wtyczki
                         LiczbaDod++;
                     }
                     sw.Close();
+                    rdr.Dispose();
+                    cmd.Dispose();
 
                     string CMD2 = "SELECT CoverPath FROM Covers WHERE ([Artist] = @Artist) AND ([Album] = @Album)";
                     SqlCeCommand cmd2 = new SqlCeCommand(CMD2, conn);
@@ -176,6 +178,8 @@ namespace SlidingAlbums.Wtyczki
                     {
                         CoverPath = rdr2["CoverPath"].ToString().Replace("''", "'");
                     }
+                    rdr2.Dispose();
+                    cmd2.Dispose();
 
                     string NrP = "";
                     // Pages are added only while the index fits SlidingPanel.Numeracja; albums

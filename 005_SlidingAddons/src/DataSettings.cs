@@ -202,22 +202,22 @@ namespace SlidingAddons {
                     PluginPlayer = 1;
                 }
                 try {
-                    TitleText = Convert.ToInt16(ustawienia.GetValue("TytulStrony"));
+                    TitleText = Convert.ToInt16(ustawienia.GetValue("TytulStrony").ToString());
                 } catch {
                     TitleText = 3;
                 }
                 try {
-                    MainText = Convert.ToInt16(ustawienia.GetValue("TekstGlowny"));
+                    MainText = Convert.ToInt16(ustawienia.GetValue("TekstGlowny").ToString());
                 } catch {
                     MainText = 1;
                 }
                 try {
-                    SmallerText = Convert.ToInt16(ustawienia.GetValue("SmallerText"));
+                    SmallerText = Convert.ToInt16(ustawienia.GetValue("SmallerText").ToString());
                 } catch {
                     SmallerText = 2;
                 }
                 try {
-                    Sort = Convert.ToInt16(ustawienia.GetValue("Sort"));
+                    Sort = Convert.ToInt16(ustawienia.GetValue("Sort").ToString());
                 } catch {
                     Sort = 1;
                 }
@@ -242,7 +242,7 @@ namespace SlidingAddons {
                     MusicPath = "Storage Card\\Music";
                 }
                 try {
-                    NextAlbum = Convert.ToInt16(ustawienia.GetValue("NextAlbum"));
+                    NextAlbum = Convert.ToInt16(ustawienia.GetValue("NextAlbum").ToString());
                 } catch {
                     NextAlbum = 1;
                 }

@@ -36,9 +36,9 @@ namespace SlidingAddons {
                             default:
                                 break;
                         }
-                        if (!Program.trybCichy) {
-                            MessageBox.Show(AddonInstaller.AddonInstalled);
-                        }
+                    }
+                    if (!Program.trybCichy) {
+                        MessageBox.Show(AddonInstaller.AddonInstalled);
                     }
                 }
             } catch {

@@ -35,7 +35,7 @@ namespace SlidingAddons
                     Language.LoadLang(config.Lang);
 
                     Dodatki dodatek = new Dodatki();
-                    dodatek.WypakujDodatek(args[0]);
+                    dodatek.WypakujDodatek(katalog);
                     wykonajInstalacjeDodatków = true;
                 }
             }
@@ -46,25 +46,31 @@ namespace SlidingAddons
             if (wykonajInstalacjeDodatków == false)
             {
                 RegistryKey rejestr;
-                rejestr = Registry.ClassesRoot.CreateSubKey(".slidaddon");
+                Registry.ClassesRoot.CreateSubKey(".slidaddon").Close();
                 rejestr = Registry.ClassesRoot.OpenSubKey(".slidaddon", true);
                 rejestr.SetValue("Content Type", "program/addon");
                 rejestr.SetValue("PerceivedType", "addon");
-                rejestr.SetValue("Default", "SlidingAlbumsAddon");
+                rejestr.SetValue("", "SlidingAlbumsAddon");
+                rejestr.Close();
 
-                rejestr = Registry.ClassesRoot.CreateSubKey("SlidingAlbumsAddon");
+                Registry.ClassesRoot.CreateSubKey("SlidingAlbumsAddon").Close();
                 rejestr = Registry.ClassesRoot.OpenSubKey("SlidingAlbumsAddon", true);
-                rejestr.CreateSubKey("DefaultIcon");
+                rejestr.CreateSubKey("DefaultIcon").Close();
+                rejestr.Close();
                 rejestr = Registry.ClassesRoot.OpenSubKey("SlidingAlbumsAddon\\DefaultIcon", true);
-                rejestr.SetValue("Default", ŚcieżkaDoExe + "\\SlidingAddons.exe,0");
+                rejestr.SetValue("", ŚcieżkaDoExe + "\\SlidingAddons.exe,0");
+                rejestr.Close();
                 rejestr = Registry.ClassesRoot.OpenSubKey("SlidingAlbumsAddon", true);
-                rejestr.CreateSubKey("Shell");
+                rejestr.CreateSubKey("Shell").Close();
+                rejestr.Close();
                 rejestr = Registry.ClassesRoot.OpenSubKey("SlidingAlbumsAddon\\Shell", true);
-                rejestr.CreateSubKey("Open");
+                rejestr.CreateSubKey("Open").Close();
+                rejestr.Close();
                 rejestr = Registry.ClassesRoot.OpenSubKey("SlidingAlbumsAddon\\Shell\\Open", true);
-                rejestr.CreateSubKey("Command");
+                rejestr.CreateSubKey("Command").Close();
+                rejestr.Close();
                 rejestr = Registry.ClassesRoot.OpenSubKey("SlidingAlbumsAddon\\Shell\\Open\\Command", true);
-                rejestr.SetValue("Default", "\"" + ŚcieżkaDoExe + "\\SlidingAddons.exe\" \"%1\"");
+                rejestr.SetValue("", "\"" + ŚcieżkaDoExe + "\\SlidingAddons.exe\" \"%1\"");
                 rejestr.Close();
             }
         }

@@ -139,9 +139,7 @@ namespace SlidingAlbums
                 catch { MainText = 1; }
                 try { SmallerText = Convert.ToInt16(klucz.GetValue("SmallerText").ToString()); }
                 catch { SmallerText = 2; }
-                // Sort and NextAlbum are converted without ToString, so a missing value becomes 0
-                // and the default is not used; the other reads throw and take their defaults.
-                try { Sort = Convert.ToInt16(klucz.GetValue("Sort")); }
+                try { Sort = Convert.ToInt16(klucz.GetValue("Sort").ToString()); }
                 catch { Sort = 1; }
                 try { Skin = klucz.GetValue("Skin").ToString(); }
                 catch { Skin = "Opened CD Case"; }
@@ -151,7 +149,7 @@ namespace SlidingAlbums
                 catch { AdditionalPlayers = 0; }
                 try { MusicPath = klucz.GetValue("MusicPath").ToString(); }
                 catch { MusicPath = "Storage Card\\Music"; }
-                try { NextAlbum = Convert.ToInt16(klucz.GetValue("NextAlbum")); }
+                try { NextAlbum = Convert.ToInt16(klucz.GetValue("NextAlbum").ToString()); }
                 catch { NextAlbum = 1; }
                 klucz.Close();
             }

@@ -72,7 +72,7 @@ namespace SlidingAlbums
             blend.BlendFlags = 0;
             blend.SourceConstantAlpha = alpha;
             blend.AlphaFormat = 0;
-            AlphaBlend(sHdc,xDest,yDest,wDest,hDest,dHdc,xSrc,ySrc,wSrc,hSrc,blend);
+            AlphaBlend(dHdc,xDest,yDest,wDest,hDest,sHdc,xSrc,ySrc,wSrc,hSrc,blend);
 
             source.ReleaseHdc(sHdc);
             destination.ReleaseHdc(dHdc);

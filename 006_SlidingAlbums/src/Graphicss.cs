@@ -29,9 +29,9 @@ namespace SlidingAlbums
                     // Shrinks only the side with more room so the aspect ratio is kept; the drawn
                     // picture is anchored at the top-left and the rest stays white.
                     if (scale1 > scale2)
-                        w = (int)Math.Ceiling(maxSize.Width * scale2);
+                        w = (int)Math.Ceiling(image.Width * scale2);
                     else if (scale2 > scale1)
-                        h = (int)Math.Ceiling(maxSize.Height * scale1);
+                        h = (int)Math.Ceiling(image.Height * scale1);
                     g.DrawImage(image, new System.Drawing.Rectangle(0, 0, w, h), new System.Drawing.Rectangle(0, 0, image.Width, image.Height), System.Drawing.GraphicsUnit.Pixel);
                 }
                 return bmp;

@@ -39,6 +39,8 @@ namespace SlidingAlbums
             Font font = new Font(fontFamily, 16, FontStyle.Bold);
             g.DrawString(procenty + "%", font, drawBrush, Width / 2 - 25, SlidingAlbums.offsetPanelu + 22 * SlidingAlbums.mnożnikDPI + 2);
             g.Dispose();
+            drawBrush.Dispose();
+            font.Dispose();
             return bm;
         }
         /// <summary>
@@ -58,6 +60,9 @@ namespace SlidingAlbums
             g.DrawString(procenty + "%", font, drawBrush, Width / 2 - 20, SlidingAlbums.offsetPanelu + 22 * SlidingAlbums.mnożnikDPI);
             g.DrawString(tekst, font2, drawBrush, Width / 2 - 60, SlidingAlbums.offsetPanelu + 50 * SlidingAlbums.mnożnikDPI);
             g.Dispose();
+            drawBrush.Dispose();
+            font.Dispose();
+            font2.Dispose();
             return bm;
         }
         /// <summary>
@@ -78,6 +83,9 @@ namespace SlidingAlbums
             g.DrawString(tekstDolny, font2, drawBrush, Width / 2 - 50, SlidingAlbums.offsetPanelu + 50 * SlidingAlbums.mnożnikDPI);
             g.DrawString(tekstGórny, font2, drawBrush, Width / 2 - 40, SlidingAlbums.offsetPanelu + 8 * SlidingAlbums.mnożnikDPI);
             g.Dispose();
+            drawBrush.Dispose();
+            font.Dispose();
+            font2.Dispose();
             return bm;
         }
         /// <summary>

@@ -72,7 +72,6 @@ namespace SlidingAlbums
                     if (linia.Contains("PlaylistFormat="))
                     {
                         t.Format = linia.Replace("PlaylistFormat=", "");
-                        linia = sczytaj.ReadLine();
                     }
                     // A path not found as given is tried again under "Storage Card\"; if neither
                     // exists, the player is dropped.

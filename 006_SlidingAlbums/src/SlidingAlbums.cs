@@ -59,7 +59,7 @@ namespace SlidingAlbums
             {
 
                 Klucz = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software", true);
-                Klucz.CreateSubKey("SlidingAlbums");
+                Klucz.CreateSubKey("SlidingAlbums").Close();
 
             }
 
@@ -129,11 +129,13 @@ namespace SlidingAlbums
                 string wersjaupdatu = sr.ReadLine();
 
                 String tresc = "";
+                String nagłówek = null;
 
 
-                while (!sr.EndOfStream)
+                while (!sr.EndOfStream || nagłówek != null)
                 {
-                    String linia = sr.ReadLine();
+                    String linia = nagłówek ?? sr.ReadLine();
+                    nagłówek = null;
                     // The section for the current language and the [English] section are both
                     // added to the text, in file order. A section ends at the next line containing
                     // "[".
@@ -144,6 +146,7 @@ namespace SlidingAlbums
                             String linia2 = sr.ReadLine();
                             if (linia2.Contains("["))
                             {
+                                nagłówek = linia2;
                                 break;
                             }
                             else
@@ -159,6 +162,7 @@ namespace SlidingAlbums
                             String linia3 = sr.ReadLine();
                             if (linia3.Contains("["))
                             {
+                                nagłówek = linia3;
                                 break;
                             }
                             else
@@ -289,8 +293,9 @@ namespace SlidingAlbums
                 Wątek = new System.Threading.Thread(threadStart);
 
             }
-            // Wątek stays null when no player matches the configured name, so this call needs a
-            // match.
+            // Wątek stays null when no player matches the configured name; then nothing is built.
+            if (Wątek == null)
+                return;
             Wątek.Start();
 
             // The menus stay disabled until the job raises BazaUaktualniona, whose handler turns
@@ -347,6 +352,7 @@ namespace SlidingAlbums
             OknoTła.DrawImageAlphaChannel(ii, logoX, offsetPanelu - 10, 240 * mnożnikDPI, 100 * mnożnikDPI);
 
             OknoTła.Dispose();
+            if (Tło.Image != TapetaIPanel) Tło.Image.Dispose();
             Tło.Image = TapetaTło;
             TapetaTło = null;
         }
@@ -380,6 +386,7 @@ namespace SlidingAlbums
                         offset = -26;
                     }
 
+                    mapaBitowaxd.Dispose();
                     mapaBitowaxd = null;
                 }
 
@@ -430,6 +437,7 @@ namespace SlidingAlbums
             }
             catch
             {
+                OknoTła.Dispose();
             }
 
             Tło.Image = bitmap;

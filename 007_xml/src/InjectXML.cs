@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Xml;
 
 namespace xml
@@ -42,19 +43,19 @@ namespace xml
 
             // Remove the plugin's existing layers and marker comments
             foreach (XmlNode node in cprRootNode.SelectNodes(
-                 string.Format("Layer[@ID='{0}Expanded']", pluginName))) {
+                 string.Format("Layer[@ID='{0}Expanded']", pluginName)).Cast<XmlNode>().ToArray()) {
                 cprRootNode.RemoveChild(node);
             }
 
-            // Removal runs on a list collected before the loop starts, so removing children here
+            // Each removal runs on a list collected before its loop starts, so removing children
             // does not skip matches.
             foreach (XmlNode node in cprRootNode.SelectNodes(
-                string.Format("Layer[@ID='{0}Condensed']", pluginName))) {
+                string.Format("Layer[@ID='{0}Condensed']", pluginName)).Cast<XmlNode>().ToArray()) {
                 cprRootNode.RemoveChild(node);
             }
 
             // Marker comments match the plugin name after trimming and ignoring case.
-            foreach (XmlNode node in cprRootNode.SelectNodes("comment()")) {
+            foreach (XmlNode node in cprRootNode.SelectNodes("comment()").Cast<XmlNode>().ToArray()) {
                 if (node.InnerText.Trim().ToLower() == pluginName.ToLower())
                     cprRootNode.RemoveChild(node);
             }

@@ -43,11 +43,11 @@ public class AddonsTests : IDisposable
     {
         Device.Run("SlidingAddons.exe");
         using (RegistryKey type = Registry.ClassesRoot.OpenSubKey(".slidaddon"))
-            Assert.Equal("SlidingAlbumsAddon", type.GetValue("Default"));
+            Assert.Equal("SlidingAlbumsAddon", type.GetValue(""));
         using (RegistryKey icon = Registry.ClassesRoot.OpenSubKey(@"SlidingAlbumsAddon\DefaultIcon"))
-            Assert.Equal(Device.Install + "\\SlidingAddons.exe,0", icon.GetValue("Default"));
+            Assert.Equal(Device.Install + "\\SlidingAddons.exe,0", icon.GetValue(""));
         using (RegistryKey command = Registry.ClassesRoot.OpenSubKey(@"SlidingAlbumsAddon\Shell\Open\Command"))
-            Assert.Equal("\"" + Device.Install + "\\SlidingAddons.exe\" \"%1\"", command.GetValue("Default"));
+            Assert.Equal("\"" + Device.Install + "\\SlidingAddons.exe\" \"%1\"", command.GetValue(""));
     }
 
     [Fact]
@@ -63,7 +63,7 @@ public class AddonsTests : IDisposable
         Assert.Equal("[Info]\nName=Green\n", File.ReadAllText(Path.Combine(Device.Install, "Skin", "Green", "Skin.ini")));
         Assert.True(File.Exists(Path.Combine(Device.Install, "Skin", "Green", "Case.png")));
         Assert.True(File.Exists(Path.Combine(Device.Install, "Lang", "Deutsch", "Deutsch.ini")));
-        Assert.Equal(new[] { "Dodatek zainstalowany.", "Dodatek zainstalowany." }, Device.Shown());
+        Assert.Equal(new[] { "Dodatek zainstalowany." }, Device.Shown());
     }
 
     [Fact]

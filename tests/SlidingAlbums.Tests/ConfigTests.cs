@@ -61,9 +61,11 @@ public class ConfigTests
     public void UpdateOnProfessionalRegistersThePanelAndInstallsIt()
     {
         File.WriteAllText(Path.Combine(Device.Install, "Addons", "junk.file"), "");
+        // A Professional phone has no Standard's Security\CHome\DefaultSettings key.
+        Registry.LocalMachine.DeleteSubKeyTree(@"Security\CHome", false);
         Update(3);
         Assert.Equal(Order, Value(@"Software\Microsoft\CHome", "Plugins"));
-        Assert.Equal(Order, Value(@"Security\CHome\DefaultSettings", "Plugins"));
+        Assert.Null(Registry.LocalMachine.OpenSubKey(@"Security\CHome\DefaultSettings"));
         Assert.Equal("{F0A1B246-6E64-40cd-8E15-347D29FF6F18}", Value(@"Software\Microsoft\CHome\SlidingAlbums", "GUID"));
         Assert.Equal("Page1", Value(@"Software\Microsoft\CHome\SlidingAlbums", "Pages"));
         Assert.Equal("Configuration", Value(@"Software\Microsoft\CHome\SlidingAlbums\Page1", "TEXT1"));
@@ -74,7 +76,7 @@ public class ConfigTests
         Assert.Equal("3", plg.GetElementsByTagName("position")[0].InnerText);
         // SlidingAddons.exe ran and registered the add-on files; junk.file is gone.
         using (RegistryKey command = Registry.ClassesRoot.OpenSubKey(@"SlidingAlbumsAddon\Shell\Open\Command"))
-            Assert.Equal("\"" + Device.Install + "\\SlidingAddons.exe\" \"%1\"", command.GetValue("Default"));
+            Assert.Equal("\"" + Device.Install + "\\SlidingAddons.exe\" \"%1\"", command.GetValue(""));
         Assert.False(File.Exists(Path.Combine(Device.Install, "Addons", "junk.file")));
         Assert.Equal(new[] { "SlidingAlbums was added to Sliding Panel." }, Device.Shown());
     }
@@ -84,8 +86,9 @@ public class ConfigTests
     {
         using (RegistryKey chome = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true))
             chome.DeleteValue("DefaultXML");
+        Registry.LocalMachine.CreateSubKey(@"Security\CHome\DefaultSettings").Close();
         string scheme = Path.Combine(Device.Root, "Windows", "test.scheme");
-        File.WriteAllText(scheme, "<home><plugin clsid=\"{1}\" /><plugin clsid=\"{E9267CAB-02EE-4f37-8216-6BF6A8FF5A71}\"><Plugins Order=\"Home;Phone\" /></plugin></home>");
+        File.WriteAllText(scheme, "<home><plugin clsid=\"{1}\" /><!-- clock --><plugin clsid=\"{E9267CAB-02EE-4f37-8216-6BF6A8FF5A71}\"><Plugins Order=\"Home;Phone\" /></plugin></home>");
         using (RegistryKey home = Registry.CurrentUser.CreateSubKey(@"ControlPanel\Home"))
             home.SetValue("Scheme", scheme);
         Update(2);
@@ -93,6 +96,7 @@ public class ConfigTests
         doc.Load(scheme);
         Assert.Equal(Order, ((XmlElement)doc.SelectSingleNode("home/plugin/Plugins")).GetAttribute("Order"));
         Assert.Equal(Order, Value(@"Software\Microsoft\CHome", "Plugins"));
+        Assert.Equal(Order, Value(@"Security\CHome\DefaultSettings", "Plugins"));
         Assert.Equal("{C5A51777-B837-447d-8947-FAF3FF9D570B}", Value(@"Software\Microsoft\CHome\SlidingAlbums", "GUID"));
     }
 }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using Microsoft.Win32;
 using Mono.Data.Sqlite;
 using SlidingAlbums;
@@ -47,9 +48,9 @@ public class PanelTests
         }
     }
 
-    static byte[] Jpeg(int size)
+    static byte[] Jpeg(int width, int height)
     {
-        using (Bitmap b = new Bitmap(size, size))
+        using (Bitmap b = new Bitmap(width, height))
         using (MemoryStream m = new MemoryStream())
         {
             using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.Red);
@@ -63,7 +64,7 @@ public class PanelTests
     {
         Track("Queen", "01.mp3", "Queen", "Greatest Hits");
         Track("Queen", "02.mp3", "Queen", "Greatest Hits");
-        File.WriteAllBytes(Path.Combine(Device.Music, "Queen", "cover.jpg"), Jpeg(300));
+        File.WriteAllBytes(Path.Combine(Device.Music, "Queen", "cover.jpg"), Jpeg(300, 150));
         Track("Abba", "01.mp3", "Abba", "Don't Stop");
     }
 
@@ -109,15 +110,19 @@ public class PanelTests
         }, Rows("SELECT Artist, Album, FilePath FROM Albums ORDER BY FilePath").Select(r => string.Join("|", r)));
         string[] cover = Rows("SELECT Artist, Album, CoverPath FROM Covers").Single();
         Assert.Equal(new[] { "Queen", "Greatest Hits" }, cover.Take(2));
-        using (Image picture = Image.FromStream(File.OpenRead(cover[2])))
+        using (Bitmap picture = new Bitmap(File.OpenRead(cover[2])))
+        {
             Assert.Equal(new Size(200, 200), picture.Size);
+            // The 300x150 picture keeps its shape: 200x100 at the top, white below.
+            Assert.True(picture.GetPixel(100, 90).G < 60 && picture.GetPixel(100, 120).G > 200);
+        }
     }
 
     [Fact]
     public void AlbumWithoutAnImageInItsFolderTakesThePictureInItsTags()
     {
         Track("Abba", "01.mp3", "Abba", "Gold");
-        Track("Abba", "02.mp3", "Abba", "Gold", Jpeg(50));
+        Track("Abba", "02.mp3", "Abba", "Gold", Jpeg(50, 50));
         Device.OnUiThread(() => Job(MainWindowTests.NewWindow(), 1, 2));
         using (Image picture = Image.FromStream(File.OpenRead(Rows("SELECT CoverPath FROM Covers").Single()[0])))
             Assert.Equal(new Size(50, 50), picture.Size);
@@ -151,6 +156,22 @@ public class PanelTests
     }
 
     [Fact]
+    public void AsxListOfATitleAndPathWithAnAmpersandIsWellFormed()
+    {
+        Track("Simon & Garfunkel", "01.mp3", "Simon & Garfunkel", "Bridge <Live>");
+        Device.OnUiThread(() =>
+        {
+            SlidingAlbums.SlidingAlbums window = MainWindowTests.NewWindow();
+            Job(window, 1, 2);
+            Job(window, 0);
+        });
+        XmlDocument asx = new XmlDocument();
+        asx.Load(Path.Combine(Device.Music, "1.asx"));
+        Assert.Equal(" Bridge <Live>", asx.SelectSingleNode("Asx/Title").InnerText);
+        Assert.Equal("\\Storage Card\\Music\\Simon & Garfunkel\\01.mp3", asx.SelectSingleNode("Asx/Entry/Ref/@href").Value);
+    }
+
+    [Fact]
     public void CreateListsWithTheM3uPluginsPlayerWritesM3uLists()
     {
         TwoAlbums();
@@ -172,19 +193,27 @@ public class PanelTests
     public void CreateListsWithAPlayersIniPlayerUsesItsPathAndFormat()
     {
         TwoAlbums();
-        Directory.CreateDirectory(Path.Combine(Device.Root, "Program Files", "Nitrogen"));
-        File.WriteAllText(Path.Combine(Device.Root, "Program Files", "Nitrogen", "Nitrogen.exe"), "");
-        Device.SetUser("Player", "Nitrogen");
+        Device.SetUser("Player", "The Core Portable Media Player");
         Device.SetUser("PluginPlayer", 0);
         Device.SetUser("Format", "m3u");
-        Device.OnUiThread(() =>
+        // Its player is not on the device: Create lists does nothing.
+        Device.OnUiThread(() => Job(MainWindowTests.NewWindow(), 0));
+        Assert.False(File.Exists(Path.Combine(Device.Music, "1.m3u")));
+        string player = Path.Combine(Device.Root, "Program Files", "TCPMP");
+        Directory.CreateDirectory(player);
+        File.WriteAllText(Path.Combine(player, "player.exe"), "");
+        try
         {
-            SlidingAlbums.SlidingAlbums window = MainWindowTests.NewWindow();
-            Job(window, 1, 2);
-            Job(window, 0);
-        });
+            Device.OnUiThread(() =>
+            {
+                SlidingAlbums.SlidingAlbums window = MainWindowTests.NewWindow();
+                Job(window, 1, 2);
+                Job(window, 0);
+            });
+        }
+        finally { Directory.Delete(player, true); }
         Assert.True(File.Exists(Path.Combine(Device.Music, "1.m3u")));
-        Assert.Equal("\\Program Files\\Nitrogen\\Nitrogen.exe \"\\Storage Card\\Music\\1.m3u\"", Page("Page1", "ACTIONURL"));
+        Assert.Equal("\\Program Files\\TCPMP\\player.exe \"\\Storage Card\\Music\\1.m3u\"", Page("Page1", "ACTIONURL"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -114,19 +115,30 @@ public class SettingsTests
     public void SavingASkinWritesItsLayoutsPointsThePagesAtItAndInjectsTheLayoutOnce()
     {
         SecondSkin();
+        string ini = Path.Combine(Device.Install, "Skin", "Blue", "Skin.ini");
+        File.WriteAllText(ini, File.ReadAllText(ini).Replace("Margin=84\nAlign=Left\nTop=20\nWidth=150\nHeight=28", "Margin=84.5\nAlign=Left\nTop=20\nWidth=150\nHeight=28.5"));
         SlidingPanel.AddPage("A", 1, "B", 2, "1", 3, "", 0, "1.asx", "p.exe", 1);
         SlidingPanel.AddPage("C", 1, "D", 2, "1", 3, "covers\\x.jpg", 1, "2.asx", "p.exe", 2);
+        string form = Path.Combine(Device.Root, "Windows", "Titanium_480x800.cpr");
+        string layers = "<!-- SlidingAlbums --><Layer ID=\"SlidingAlbumsExpanded\" /><!-- SlidingAlbums --><Layer ID=\"SlidingAlbumsCondensed\" /><!-- other -->";
+        File.WriteAllText(form, File.ReadAllText(form).Replace("<Form>", "<Form>" + layers + layers));
         SaveSkin("Blue");
-        SaveSkin("Blue");
+        // A skin's decimals read the same where the decimal separator is a comma.
+        CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("pl-PL");
+        try { SaveSkin("Blue"); }
+        finally { CultureInfo.DefaultThreadCurrentCulture = null; }
         Assert.Equal("Blue", User("Skin"));
         string portrait = File.ReadAllText(Path.Combine(Device.Install, "CHome", "skinPortrait.xml"));
         Assert.Contains("<layout screenWidth=\"480\" screenHeight=\"800\">", portrait);
         // The case is centred (480 - 148) / 2; the cover keeps its margin 8, scaled to 16.
         Assert.Contains("<Image ID=\"SlidingCase\" Left=\"166\" Top=\"8\" Width=\"148\" Height=\"132\"", portrait);
         Assert.Contains("<Image ID=\"SlidingCover\" Left=\"16\" Top=\"14\" Width=\"120\" Height=\"120\"", portrait);
+        Assert.Contains("<Text ID=\"SlidingArtist\" Left=\"169\" Top=\"40\" Width=\"300\" Height=\"57\"", portrait);
         Assert.Contains("<layout screenWidth=\"800\" screenHeight=\"480\">", File.ReadAllText(Path.Combine(Device.Install, "CHome", "skinLandscape.xml")));
         string cpr = File.ReadAllText(Path.Combine(Device.Root, "Windows", "Titanium_480x800.cpr"));
         Assert.Single(cpr.Split(new[] { "ID=\"SlidingAlbumsExpanded\"" }, StringSplitOptions.None).Skip(1));
+        Assert.Single(cpr.Split(new[] { "ID=\"SlidingAlbumsCondensed\"" }, StringSplitOptions.None).Skip(1));
+        Assert.DoesNotContain("<!-- SlidingAlbums -->", cpr);
         Assert.Contains("ID=\"HomeExpanded\"", cpr);
         Assert.Equal(Device.Install + @"\Skin\Blue\Case.png", PanelTests.Page("Page2", "SlidingCase"));
         Assert.Equal(Device.Install + @"\Skin\Blue\DefaultCover.jpg", PanelTests.Page("Page1", "SlidingCover"));
@@ -137,6 +149,9 @@ public class SettingsTests
     public void SkinListShowsTheSkinsAndSkinInfoTheirInfo()
     {
         SecondSkin();
+        string broken = Path.Combine(Device.Install, "Skin", "Broken");
+        Directory.CreateDirectory(broken);
+        File.WriteAllText(Path.Combine(broken, "Skin.ini"), "[Case]\nTop=x\n");
         Device.OnUiThread(() =>
         {
             SlidingAlbums.SlidingAlbums window = MainWindowTests.NewWindow();
@@ -146,6 +161,11 @@ public class SettingsTests
             Assert.Contains("Opened CD Case", List(form).Items.Cast<string>());
             List(form).SelectedItem = "Blue";
             form.Menu.MenuItems[1].MenuItems[0].PerformClick();
+            // Live preview: a skin that cannot be drawn gives the list back.
+            form.Menu.MenuItems[1].MenuItems[1].PerformClick();
+            Device.Pump(() => List(form).Enabled);
+            List(form).SelectedItem = "Broken";
+            Device.Pump(() => List(form).Enabled, 10);
         });
         Assert.Contains("Skin name: Blue\nDescription: An opened CD case", Device.Shown().Single());
     }
@@ -209,9 +229,11 @@ public class SettingsTests
         {
             form.Controls.OfType<TextBox>().Single().Text = "Storage Card\\Nowhere";
             form.Menu.MenuItems[0].PerformClick();
+            form.Controls.OfType<TextBox>().Single().Text = "\\";
+            form.Menu.MenuItems[0].PerformClick();
             Device.Click(form.Controls.OfType<CheckBox>().Single(c => c.Name == "CheckTesting"));
         });
         Assert.Null(User("MusicPath"));
-        Assert.Equal(new[] { "This path doesn't exist!", SlidingAlbums.Language.SettingsOther.WarningText }, Device.Shown());
+        Assert.Equal(new[] { "This path doesn't exist!", "This path doesn't exist!", SlidingAlbums.Language.SettingsOther.WarningText }, Device.Shown());
     }
 }

@@ -101,6 +101,7 @@ namespace SlidingAlbums.Language
 		static void MainWindowParser ()
 		{
 			tmp = odczyt.ReadLine ();
+			Przełącznik ();
 			while (tmp != null)
 			{
 				if (tmp.Contains ("="))
@@ -160,6 +161,7 @@ namespace SlidingAlbums.Language
 		static void SettingsOrderParser ()
 		{
 			tmp = odczyt.ReadLine ();
+			Przełącznik ();
 			while (tmp != null)
 			{
 				if (tmp.Contains ("="))
@@ -208,6 +210,7 @@ namespace SlidingAlbums.Language
 		static void SettingsOtherParser ()
 		{
 			tmp = odczyt.ReadLine ();
+			Przełącznik ();
 			while (tmp != null)
 			{
 				if (tmp.Contains ("="))
@@ -262,6 +265,7 @@ namespace SlidingAlbums.Language
 		static void SettingsPlayerParser ()
 		{
 			tmp = odczyt.ReadLine ();
+			Przełącznik ();
 			while (tmp != null)
 			{
 				if (tmp.Contains ("="))
@@ -298,6 +302,7 @@ namespace SlidingAlbums.Language
 		static void SettingsSkinsParser ()
 		{
 			tmp = odczyt.ReadLine ();
+			Przełącznik ();
 			while (tmp != null)
 			{
 				if (tmp.Contains ("="))
@@ -365,6 +370,7 @@ namespace SlidingAlbums.Language
 		static void AboutParser ()
 		{
 			tmp = odczyt.ReadLine ();
+			Przełącznik ();
 			while (tmp != null)
 			{
 				if (tmp.Contains ("="))
@@ -410,6 +416,7 @@ namespace SlidingAlbums.Language
 		static void UpdateParser ()
 		{
 			tmp = odczyt.ReadLine ();
+			Przełącznik ();
 			while (tmp != null)
 			{
 				if (tmp.Contains ("="))
@@ -448,6 +455,7 @@ namespace SlidingAlbums.Language
 		static void SettingsLanguageParser ()
 		{
 			tmp = odczyt.ReadLine ();
+			Przełącznik ();
 			while (tmp != null)
 			{
 				if (tmp.Contains ("="))

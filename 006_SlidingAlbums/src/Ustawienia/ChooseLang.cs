@@ -157,6 +157,11 @@ namespace SlidingAlbums.Ustawienia
 			g.DrawString(SettingsLanguage.Translator + ": " + SettingsLanguage.Author, czcionka2, pędzel,Bounds.Width /2-100, SlidingAlbums.offsetPanelu +  SlidingAlbums.mnożnikDPI*36);
 			
 			g.Dispose ();
+			pędzel.Dispose ();
+			czcionka.Dispose ();
+			czcionka2.Dispose ();
+			if (pictureBox1.Image != null && pictureBox1.Image != b)
+				pictureBox1.Image.Dispose ();
 			pictureBox1.Image= panel;
 		}
 		

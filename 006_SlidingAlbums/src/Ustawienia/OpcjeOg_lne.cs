@@ -198,7 +198,7 @@ namespace SlidingAlbums.Ustawienia
 			if (path.IndexOf ("\\") == 0)
 				path = path.Remove (path.IndexOf ("\\"),1);
 			
-			if (path.LastIndexOf ("\\") == path.Length -1)
+			if (path.EndsWith ("\\"))
 				path = path.Remove (path.LastIndexOf ("\\"),1);
 			
 			int c = 0;

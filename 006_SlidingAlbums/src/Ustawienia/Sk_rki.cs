@@ -354,6 +354,7 @@ namespace SlidingAlbums.Ustawienia
                                     }
                                 }
                                 catch { }
+                                xKey.Close();
                             }
                         }
                     }
@@ -372,7 +373,6 @@ namespace SlidingAlbums.Ustawienia
                     SkinPreview.Invoke(dlgt, param);
                     xml.InjectXML.Incject(Program.ProgramPath + @"\CHome\", Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Height), Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width));
 
-                    // Only the key opened last in the loop is closed here.
                     if (xKey != null) xKey.Close();
                     if (SAL != null) SAL.Close();
 
@@ -433,6 +433,7 @@ namespace SlidingAlbums.Ustawienia
                 }
                 else
                 {
+                    LosujOkładke.Close();
                     if(System.IO.File.Exists(Program.ProgramPath + @"\Skin\" + nazwaSkórki + @"\DefaultCover.jpg"))
                         return Program.ProgramPath + @"\Skin\" + nazwaSkórki + @"\DefaultCover.jpg";
                     if (System.IO.File.Exists(Program.ProgramPath + @"\Images\DefaultCover.jpg"))
@@ -467,14 +468,14 @@ namespace SlidingAlbums.Ustawienia
         {
             // The load is done with scaling, so positions are already multiplied for the current
             // screen before drawing.
-            WczytajDaneSkórki(nazwaSkórki, true);
-            DataSettings asActual = new DataSettings();
-            asActual.ReadSettings();
-            Bitmap mapa = new Bitmap(SlidingAlbums.TapetaIPanel);
-            Graphics g = Graphics.FromImage(mapa);
-
             try
             {
+                WczytajDaneSkórki(nazwaSkórki, true);
+                DataSettings asActual = new DataSettings();
+                asActual.ReadSettings();
+                Bitmap mapa = new Bitmap(SlidingAlbums.TapetaIPanel);
+                Graphics g = Graphics.FromImage(mapa);
+
                 // ZOrder values must be distinct. With a duplicate, the if/else chain matches the
                 // same element twice and skips the other one.
                 List<int> zOreder = new List<int>();
@@ -516,12 +517,13 @@ namespace SlidingAlbums.Ustawienia
                 ComboBoxItem dltg2 = new ComboBoxItem(UstawStanZmieniarki);
                 object[] tab2 = new object[] { true };
                 ComboSkin.Invoke(dltg2, tab2);
-                ComboSkin.Enabled = true;
                 // Remembers which skin the live preview currently shows.
                 wybrany = nazwaSkórki;
             }
             catch 
             {
+                if (!IsDisposed)
+                    ComboSkin.Invoke(new ComboBoxItem(UstawStanZmieniarki), new object[] { true });
             }
         }
 
@@ -700,7 +702,7 @@ namespace SlidingAlbums.Ustawienia
             if (CurrentAutoScaleDimensions.Height == 192)
             fntsise = 18;
             sw.WriteLine("<Text ID=\"PluginLabel\" Left=\"" + (10 * SlidingAlbums.mnożnikDPI) + "\" Top=\"" + (4 * SlidingAlbums.mnożnikDPI) + "\" Width=\"" + (280 * SlidingAlbums.mnożnikDPI) + "\" Height=\"" + (34 * SlidingAlbums.mnożnikDPI) + "\" FontFamily=\"Segoe UI\" FontSize=\"" + fntsise + "\" FontStyle=\"Regular\" Wrap=\"False\" Trimming=\"EllipsisCharacter\" VerticalAlignment=\"Top\" InnerTextType=\"Resource\" Text=\"cmhomeres.dll,1025\">");
-            sw.WriteLine("<TextStage TextOffsetType=\"TextOffsetDropBottomRight\" Color=\"##FFFFFFFF\" TextOffset=\"1\" BlurFactor=\"3\" />");
+            sw.WriteLine("<TextStage TextOffsetType=\"TextOffsetDropBottomRight\" Color=\"#FFFFFFFF\" TextOffset=\"1\" BlurFactor=\"3\" />");
             sw.WriteLine("<TextStage TextOffsetType=\"TextOffsetNone\" Color=\"#FFFFFFFF\" />\n</Text>\n</Layer>\n</Layer>\n</layout>");
             sw.WriteLine("</plugin>");
             sw.Close();
@@ -721,14 +723,20 @@ namespace SlidingAlbums.Ustawienia
             // advances the same stream.
             odczyt = new StreamReader(Program.ProgramPath + @"\Skin\" + nazwa + @"\Skin.ini", System.Text.Encoding.Default);
             tmp = "";
-            while (tmp != null)
+            try
             {
-                tmp = odczyt.ReadLine();
-                Przełącznik();
-                if (tmp == null) break;
+                while (tmp != null)
+                {
+                    tmp = odczyt.ReadLine();
+                    Przełącznik();
+                    if (tmp == null) break;
+                }
             }
-            odczyt.Close();
-            odczyt = null;
+            finally
+            {
+                odczyt.Close();
+                odczyt = null;
+            }
             // Scaling here uses the rounded current screen size. The save path passes false and
             // scales per orientation instead.
             if (poprawParametry)
@@ -754,7 +762,7 @@ namespace SlidingAlbums.Ustawienia
                     switch (tmp.Substring(0, tmp.IndexOf("=")))
                     {
                         case "Margin":
-                            skin.Artist.Margin = Convert.ToDouble(tmp.Replace("Margin=", ""));
+                            skin.Artist.Margin = Convert.ToDouble(tmp.Replace("Margin=", "").Replace(".", CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator));
                             break;
                         case "Align":
                             skin.Artist.Align = tmp.Replace("Align=", "");
@@ -768,7 +776,7 @@ namespace SlidingAlbums.Ustawienia
                             skin.Artist.Width = Convert.ToDouble(tmp.Replace("Width=", "").Replace(".", CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator));
                             break;
                         case "Height":
-                            skin.Artist.Height = Convert.ToDouble(tmp.Replace("Height=", ""));
+                            skin.Artist.Height = Convert.ToDouble(tmp.Replace("Height=", "").Replace(".", CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator));
                             break;
                         case "Opacity":
                             skin.Artist.Opacity = Convert.ToDouble(tmp.Replace("Opacity=", "").Replace(".", CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator));
@@ -1344,7 +1352,7 @@ namespace SlidingAlbums.Ustawienia
             skin.Album.TextOffset = 1;
             skin.Album.BlurFactor = 3;
             skin.Album.TextOffsetType2 = "TextOffsetNone";
-            skin.Album.Color2 = "FFFFFF";
+            skin.Album.Color2 = "#FFFFFFFF";
 
         }
 

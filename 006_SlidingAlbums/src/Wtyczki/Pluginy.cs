@@ -70,7 +70,7 @@ namespace SlidingAlbums.Wtyczki
             if (Klucz == null)
             {
                 Klucz = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true);
-                Klucz.CreateSubKey("SlidingAlbums");
+                Klucz.CreateSubKey("SlidingAlbums").Close();
                 Klucz.Close();
 
                 Klucz = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums");
@@ -78,8 +78,9 @@ namespace SlidingAlbums.Wtyczki
             }
 
             String[] Ścieżki = Klucz.GetSubKeyNames();
+            Klucz.Close();
 
-            if (Ścieżki.Length < 0)
+            if (Ścieżki.Length > 0)
             {
                 DataSettings Ds = new DataSettings();
                 Ds.ReadSettings();
