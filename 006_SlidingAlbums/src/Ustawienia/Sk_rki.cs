@@ -373,7 +373,6 @@ namespace SlidingAlbums.Ustawienia
                     SkinPreview.Invoke(dlgt, param);
                     xml.InjectXML.Incject(Program.ProgramPath + @"\CHome\", Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Height), Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width));
 
-                    if (xKey != null) xKey.Close();
                     if (SAL != null) SAL.Close();
 
                     procentPanelu = ((++i * Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width) / wielkość_listy));
