@@ -366,12 +366,12 @@ namespace SlidingAlbums.Ustawienia
                     SkinPreview.Invoke(dlgt, param);
                     // The layout is injected for both orientations, in the same width-then-swapped
                     // order used when the files were generated.
-                    xml.InjectXML.Incject(Program.ProgramPath + @"\CHome\", Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width), Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Height));
+                    xml.InjectXML.Inject(Program.ProgramPath + @"\CHome\", Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width), Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Height));
                     procentPanelu = ((++i * Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width) / wielkość_listy));
                     param[0] = procentPanelu;
                     param[1] = statusPanelu;
                     SkinPreview.Invoke(dlgt, param);
-                    xml.InjectXML.Incject(Program.ProgramPath + @"\CHome\", Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Height), Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width));
+                    xml.InjectXML.Inject(Program.ProgramPath + @"\CHome\", Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Height), Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width));
 
                     if (SAL != null) SAL.Close();
 

@@ -97,8 +97,8 @@ namespace SlidingAlbums.Wtyczki
                         sk.WygenerujXMLSkórki(Screen.PrimaryScreen.WorkingArea.Width, Screen.PrimaryScreen.WorkingArea.Height);
                         sk.WygenerujXMLSkórki(Screen.PrimaryScreen.WorkingArea.Height, Screen.PrimaryScreen.WorkingArea.Width);
 
-                        xml.InjectXML.Incject(Program.ProgramPath + @"\CHome\", Screen.PrimaryScreen.WorkingArea.Width, Screen.PrimaryScreen.WorkingArea.Height);
-                        xml.InjectXML.Incject(Program.ProgramPath + @"\CHome\", Screen.PrimaryScreen.WorkingArea.Height, Screen.PrimaryScreen.WorkingArea.Width);
+                        xml.InjectXML.Inject(Program.ProgramPath + @"\CHome\", Screen.PrimaryScreen.WorkingArea.Width, Screen.PrimaryScreen.WorkingArea.Height);
+                        xml.InjectXML.Inject(Program.ProgramPath + @"\CHome\", Screen.PrimaryScreen.WorkingArea.Height, Screen.PrimaryScreen.WorkingArea.Width);
                     }
 
                 }

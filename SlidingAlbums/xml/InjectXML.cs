@@ -7,7 +7,7 @@ namespace xml
     public class InjectXML
     {
 
-        public static void Incject(string xmlfile, int width, int height)
+        public static void Inject(string xmlFolder, int width, int height)
         {
             string landscapeOrPortrait = "";
             // A square screen, with width equal to height, counts as portrait.
@@ -21,7 +21,7 @@ namespace xml
             }
             XmlDocument plgFileXml = new XmlDocument();
             plgFileXml.XmlResolver = null;
-            plgFileXml.Load(xmlfile + "skin" + landscapeOrPortrait +".xml");
+            plgFileXml.Load(xmlFolder + "skin" + landscapeOrPortrait +".xml");
             AddLayoutToCpr("SlidingAlbums", width, height, plgFileXml);
         }
 
