@@ -147,7 +147,6 @@ namespace SlidingAlbums.Wtyczki
                     // thread that owns TłoP rather than called directly from this loop.
                     SlidingAlbums.TłoP.Invoke(progressD, args);
 
-                    myDataSet.Tables[0].Rows[ww][1].ToString();
 
                     string CommandText = "SELECT FilePath FROM Albums WHERE ([Artist] = @artist) AND ([Album] = @album)";
                     SqlCeCommand cmd = new SqlCeCommand(CommandText, conn);

@@ -11,27 +11,27 @@ namespace SlidingAddons {
             try {
                 FastZip wypakowywacz = new FastZip();
                 wypakowywacz.ExtractZip(plik, Program.ŚcieżkaDoExe + "\\temp\\", "");
-                string[] podstrony = Directory.GetDirectories(Program.ŚcieżkaDoExe + "\\temp");
-                string[] wszystko = Directory.GetFiles(Program.ŚcieżkaDoExe + "\\temp");
-                bool wyszukiwane = false;
-                foreach (string wpis in wszystko) {
+                string[] foldery = Directory.GetDirectories(Program.ŚcieżkaDoExe + "\\temp");
+                string[] pliki = Directory.GetFiles(Program.ŚcieżkaDoExe + "\\temp");
+                bool jestAktualizacją = false;
+                foreach (string wpis in pliki) {
                     if (wpis.Contains("update.slid")) {
                         ZainstalujAktualizacje();
-                        wyszukiwane = true;
+                        jestAktualizacją = true;
                     }
                 }
-                if (wyszukiwane == false) {
-                    foreach (string strona in podstrony) {
-                        string wypakuj = strona.Replace(Program.ŚcieżkaDoExe + "\\temp" + Path.DirectorySeparatorChar, "");
-                        switch (wypakuj) {
+                if (jestAktualizacją == false) {
+                    foreach (string folder in foldery) {
+                        string nazwa = folder.Replace(Program.ŚcieżkaDoExe + "\\temp" + Path.DirectorySeparatorChar, "");
+                        switch (nazwa) {
                             case "Lang":
-                                Foldery(strona);
+                                Foldery(folder);
                                 break;
                             case "Skin":
-                                Foldery(strona);
+                                Foldery(folder);
                                 break;
                             case "Plugins":
-                                Foldery(strona);
+                                Foldery(folder);
                                 break;
                             default:
                                 break;
@@ -55,21 +55,21 @@ namespace SlidingAddons {
                         proces.Kill();
                     }
                 }
-                string[] folder = Directory.GetDirectories(Program.ŚcieżkaDoExe + "\\temp");
-                foreach (string nazwa in folder) {
-                    string wypakuj = nazwa.Replace(Program.ŚcieżkaDoExe + "\\temp" + Path.DirectorySeparatorChar, "");
-                    switch (wypakuj) {
+                string[] foldery = Directory.GetDirectories(Program.ŚcieżkaDoExe + "\\temp");
+                foreach (string folder in foldery) {
+                    string nazwa = folder.Replace(Program.ŚcieżkaDoExe + "\\temp" + Path.DirectorySeparatorChar, "");
+                    switch (nazwa) {
                         case "Lang":
-                            Foldery(nazwa);
+                            Foldery(folder);
                             break;
                         case "Skin":
-                            Foldery(nazwa);
+                            Foldery(folder);
                             break;
                         case "Images":
-                                Foldery(nazwa);
+                                Foldery(folder);
                                 break;
                         case "Plugins":
-                            Foldery(nazwa);
+                            Foldery(folder);
                             break;
                         default:
                             break;
@@ -100,9 +100,9 @@ namespace SlidingAddons {
         private void Pliki(string ścieżka) {
             string[] pliki = Directory.GetFiles(ścieżka);
             foreach (string plik in pliki) {
-                string pliknowyżeby = plik.Replace("temp" + Path.DirectorySeparatorChar, "");
-                if (File.Exists(pliknowyżeby)) File.Delete(pliknowyżeby);
-                File.Move(plik, pliknowyżeby);
+                string nowyPlik = plik.Replace("temp" + Path.DirectorySeparatorChar, "");
+                if (File.Exists(nowyPlik)) File.Delete(nowyPlik);
+                File.Move(plik, nowyPlik);
             }
         }
     }

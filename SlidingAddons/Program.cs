@@ -26,16 +26,16 @@ namespace SlidingAddons
                 trybCichy = true;
             }
 
-            foreach (string katalog in args)
+            foreach (string plik in args)
             {
-                if (katalog.Contains(".slidaddon"))
+                if (plik.Contains(".slidaddon"))
                 {
                     DataSettings config = new DataSettings();
                     config.ReadSettings();
                     Language.LoadLang(config.Lang);
 
                     Dodatki dodatek = new Dodatki();
-                    dodatek.WypakujDodatek(katalog);
+                    dodatek.WypakujDodatek(plik);
                     wykonajInstalacjeDodatków = true;
                 }
             }

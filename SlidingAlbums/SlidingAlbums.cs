@@ -263,16 +263,10 @@ namespace SlidingAlbums
                 {
                     if (p.Name == dane.Player)
                     {
-                        Player gracz = p;
-                        ThreadStart threadStart = null;
-                        if (threadStart == null)
+                        ThreadStart threadStart = new ThreadStart(delegate
                         {
-                            threadStart = new ThreadStart(delegate
-                            {
-                                pluginy.Działaj(gracz.Path, dane.Format, false, true);
-                            }
-                        );
-                        }
+                            pluginy.Działaj(p.Path, dane.Format, false, true);
+                        });
                         // If several players share the configured name, the last match supplies
                         // the thread.
                         Wątek = new System.Threading.Thread(threadStart);
@@ -283,13 +277,7 @@ namespace SlidingAlbums
             }
             else
             {
-                ThreadStart threadStart = null;
-
-                if (threadStart == null)
-                {
-
-                    threadStart = new ThreadStart(delegate { pluginy.Działaj(pluginy.plugins.FindPlayerPath(dane.Player), dane.Format, false, true); });
-                }
+                ThreadStart threadStart = new ThreadStart(delegate { pluginy.Działaj(pluginy.plugins.FindPlayerPath(dane.Player), dane.Format, false, true); });
                 Wątek = new System.Threading.Thread(threadStart);
 
             }
@@ -378,16 +366,16 @@ namespace SlidingAlbums
                 // window, it is drawn 26 px higher. Changing the skin keeps that first offset.
                 if (TapetaH == -1 & TapetaW == -1)
                 {
-                    Bitmap mapaBitowaxd = new Bitmap(File.OpenRead(dane.Wallpaper));
-                    TapetaW = mapaBitowaxd.Width;
-                    TapetaH = mapaBitowaxd.Height;
-                    if (mapaBitowaxd.Height > Bounds.Height)
+                    Bitmap mapaBitowa = new Bitmap(File.OpenRead(dane.Wallpaper));
+                    TapetaW = mapaBitowa.Width;
+                    TapetaH = mapaBitowa.Height;
+                    if (mapaBitowa.Height > Bounds.Height)
                     {
                         offset = -26;
                     }
 
-                    mapaBitowaxd.Dispose();
-                    mapaBitowaxd = null;
+                    mapaBitowa.Dispose();
+                    mapaBitowa = null;
                 }
 
                 OknoTła.DrawImageAlphaChannel(ii, 0, offset);

@@ -64,8 +64,8 @@ namespace SlidingAlbums.Wtyczki
 
         public static void ZmieńTło(int procent, string status, string tekstGorny)
         {
-            PanelAddons pkj = new PanelAddons(SlidingAlbums.TłoP.Width, SlidingAlbums.TłoP.Height);
-            SlidingAlbums.TłoP.Image = pkj.progress(procent, status, tekstGorny);
+            PanelAddons panel = new PanelAddons(SlidingAlbums.TłoP.Width, SlidingAlbums.TłoP.Height);
+            SlidingAlbums.TłoP.Image = panel.progress(procent, status, tekstGorny);
         }
 
         private static void ZmieńTłoNaTapede()
@@ -81,8 +81,8 @@ namespace SlidingAlbums.Wtyczki
         public void CreateLists(string PlayerPath_, bool onlyPlaylists)
         {
             string PlayListFilePath = "";
-            int NumerDod = 0;
-            int LiczbaDod = 0;
+            int NumerPlaylisty = 0;
+            int LiczbaUtworów = 0;
             string CoverPath = "";
             string ConString = "Data Source=" + Program.ProgramPath + "\\Albums.sdf";
             DataSet data;
@@ -122,7 +122,7 @@ namespace SlidingAlbums.Wtyczki
             // shown and the application exits.
             if (albumsTotal > 0)
             {
-                ZmieńTłoD al = new ZmieńTłoD(ZmieńTło);
+                ZmieńTłoD progressD = new ZmieńTłoD(ZmieńTło);
                 object[] args = new object[3];
                 for (int i = 0; i < data.Tables[0].Rows.Count; i++)
                 {
@@ -132,36 +132,36 @@ namespace SlidingAlbums.Wtyczki
                     // 240 and 12 albums, album 3 gives 3*240/12 = 60. Multiplying before dividing
                     // keeps integer division from rounding early values to zero.
                     SlidingAlbums.progressInt = NumerAlba * SlidingAlbums.TapetaW / albumsTotal;
-                    string SA = Language.MainWindow.AlbumStatus.Replace("#N", SlidingAlbums.ActualAlbum.ToString());
-                    SA = SA.Replace("#T", albumsTotal.ToString());
-                    args[0] = (int)SlidingAlbums.progressInt;
+                    string statusAlbumu = Language.MainWindow.AlbumStatus.Replace("#N", SlidingAlbums.ActualAlbum.ToString());
+                    statusAlbumu = statusAlbumu.Replace("#T", albumsTotal.ToString());
+                    args[0] = SlidingAlbums.progressInt;
                     args[1] = SlidingAlbums.StatusPanelu;
-                    args[2] = SA;
+                    args[2] = statusAlbumu;
                     // Invoke marshals the progress redraw onto the UI thread that owns TłoP; the
                     // same args array is reused each album, which works only because Invoke blocks
                     // until the delegate returns.
-                    SlidingAlbums.TłoP.Invoke(al, args);
+                    SlidingAlbums.TłoP.Invoke(progressD, args);
 
                     string CMD = "SELECT FilePath FROM Albums WHERE ([Artist] = @Artist) AND ([Album] = @Album)";
                     SqlCeCommand cmd = new SqlCeCommand(CMD, conn);
                     cmd.Parameters.AddWithValue("@Artist", data.Tables[0].Rows[i][0].ToString());
                     cmd.Parameters.AddWithValue("@Album", data.Tables[0].Rows[i][1].ToString());
                     SqlCeDataReader rdr = cmd.ExecuteReader();
-                    NumerDod = i + 1;
+                    NumerPlaylisty = i + 1;
                     // Playlists are named by row position, 1.m3u, 2.m3u and so on, so a change in
                     // sort order or album count renumbers them and overwrites earlier files of the
                     // same name.
-                    PlayListFilePath = ds.MusicPath + "\\" + NumerDod.ToString() + "." + this.Format;
+                    PlayListFilePath = ds.MusicPath + "\\" + NumerPlaylisty.ToString() + "." + this.Format;
                     StreamWriter sw = null;
                     sw = new StreamWriter(PlayListFilePath, false, Encoding.Default);
-                    LiczbaDod = 0;
+                    LiczbaUtworów = 0;
                     while (rdr.Read())
                     {
                         // Stored paths have quotes doubled, so they are undoubled here, and a
                         // leading backslash is added to make each entry rooted.
                         string FilePath = "\\" + rdr["FilePath"].ToString().Replace("''", "'");
                         sw.WriteLine(FilePath);
-                        LiczbaDod++;
+                        LiczbaUtworów++;
                     }
                     sw.Close();
                     rdr.Dispose();
@@ -189,7 +189,7 @@ namespace SlidingAlbums.Wtyczki
                         if (!onlyPlaylists)
                         {
                             SlidingPanel.AddPage(data.Tables[0].Rows[i][0].ToString().Replace("''", "'"), ds.TitleText,
-                               data.Tables[0].Rows[i][1].ToString().Replace("''", "'"), ds.MainText, NrP + LiczbaDod, ds.SmallerText,
+                               data.Tables[0].Rows[i][1].ToString().Replace("''", "'"), ds.MainText, NrP + LiczbaUtworów, ds.SmallerText,
                                CoverPath, i, PlayListFilePath, PlayerPath_, NumerAlba);
                         }
                     }

@@ -326,11 +326,11 @@ namespace SlidingAlbums.Ustawienia
                     param[1] = statusPanelu;
                     SkinPreview.Invoke(dlgt, param);
                     Microsoft.Win32.RegistryKey xKey = null;
-                    Microsoft.Win32.RegistryKey SAL = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Chome" + "\\" + "SlidingAlbums", true);
-                    if (SAL != null)
+                    Microsoft.Win32.RegistryKey kluczPanelu = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Chome" + "\\" + "SlidingAlbums", true);
+                    if (kluczPanelu != null)
                     {
                         string[] subkeyNames;
-                        subkeyNames = SAL.GetSubKeyNames();
+                        subkeyNames = kluczPanelu.GetSubKeyNames();
                         foreach (string subKeyName in subkeyNames)
                         {
                             // CondensedPage is not an album entry and receives no case or cover
@@ -343,12 +343,12 @@ namespace SlidingAlbums.Ustawienia
                                 xKey.SetValue("SlidingCase", Program.ProgramPath + @"\Skin\" + wybranaSkórka + @"\Case.png");
                                 try
                                 {
-                                    string sprxcover = xKey.GetValue("SlidingCover").ToString();
+                                    string okładka = xKey.GetValue("SlidingCover").ToString();
                                     // The cover is replaced only when it is the previous skin's
                                     // default or the global default. Covers that point anywhere
                                     // else are left alone. A missing SlidingCover value throws
                                     // inside the try, and that entry is skipped.
-                                    if (sprxcover == Program.ProgramPath + "\\Skin\\" + asActual.Skin + "\\DefaultCover.jpg" | sprxcover == Program.ProgramPath + @"\Images\DefaultCover.jpg")
+                                    if (okładka == Program.ProgramPath + "\\Skin\\" + asActual.Skin + "\\DefaultCover.jpg" | okładka == Program.ProgramPath + @"\Images\DefaultCover.jpg")
                                     {
                                         xKey.SetValue("SlidingCover", SlidingPanel.DefaultCoverForSkin(wybranaSkórka), RegistryValueKind.String);
                                     }
@@ -373,7 +373,7 @@ namespace SlidingAlbums.Ustawienia
                     SkinPreview.Invoke(dlgt, param);
                     xml.InjectXML.Inject(Program.ProgramPath + @"\CHome\", Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Height), Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width));
 
-                    if (SAL != null) SAL.Close();
+                    if (kluczPanelu != null) kluczPanelu.Close();
 
                     procentPanelu = ((++i * Helpers.ZaokrąglijRozdziałkę(Screen.PrimaryScreen.WorkingArea.Width) / wielkość_listy));
                     statusPanelu = Language.SettingsSkins.RefreshingHS;
@@ -408,42 +408,42 @@ namespace SlidingAlbums.Ustawienia
         /// </summary>
         private string LosujOkładke(string nazwaSkórki)
         {
-            Microsoft.Win32.RegistryKey LosujOkładke = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums");
-            if (LosujOkładke != null)
+            Microsoft.Win32.RegistryKey klucz = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums");
+            if (klucz != null)
             {
                 string[] subkeyNames;
-                subkeyNames = LosujOkładke.GetSubKeyNames();
+                subkeyNames = klucz.GetSubKeyNames();
                 Random randomgen = new Random();
                 Microsoft.Win32.RegistryKey xKey = null;
-                String covercie = null;
+                String okładka = null;
                 // Random.Next(n - 1) gives 0 to n - 2, so the last subkey is never chosen. With 5
                 // subkeys the index is 0 to 3.
                 int los = randomgen.Next(subkeyNames.Length - 1);
                 if (subkeyNames.Length > 2)
                 {
-                    // If the random pick lands on CondensedPage, covercie stays null.
+                    // If the random pick lands on CondensedPage, okładka stays null.
                     // File.Exists(null) returns false, so the method returns "".
                     if (subkeyNames[los] != "CondensedPage")
                     {
-                        xKey = LosujOkładke.OpenSubKey(SlidingPanel.Numeracja[los]);
-                        covercie = xKey.GetValue("SlidingCover").ToString();
+                        xKey = klucz.OpenSubKey(SlidingPanel.Numeracja[los]);
+                        okładka = xKey.GetValue("SlidingCover").ToString();
                         xKey.Close();
                     }
                 }
                 else
                 {
-                    LosujOkładke.Close();
+                    klucz.Close();
                     if(System.IO.File.Exists(Program.ProgramPath + @"\Skin\" + nazwaSkórki + @"\DefaultCover.jpg"))
                         return Program.ProgramPath + @"\Skin\" + nazwaSkórki + @"\DefaultCover.jpg";
                     if (System.IO.File.Exists(Program.ProgramPath + @"\Images\DefaultCover.jpg"))
                         return Program.ProgramPath + @"\Images\DefaultCover.jpg";
                     return "";
                 }
-                LosujOkładke.Close();
-                if (covercie != "")
+                klucz.Close();
+                if (okładka != "")
                 {
                     // A stored cover path is used only if the file still exists.
-                    if (System.IO.File.Exists(covercie)) return covercie;
+                    if (System.IO.File.Exists(okładka)) return okładka;
                     return "";
                 }
                 else return "";
@@ -477,16 +477,16 @@ namespace SlidingAlbums.Ustawienia
 
                 // ZOrder values must be distinct. With a duplicate, the if/else chain matches the
                 // same element twice and skips the other one.
-                List<int> zOreder = new List<int>();
-                zOreder.Add(skin.Tracks.ZOrder);
-                zOreder.Add(skin.Artist.ZOrder);
-                zOreder.Add(skin.Album.ZOrder);
-                zOreder.Add(skin.Case.ZOrder);
-                zOreder.Add(skin.Cover.ZOrder);
-                zOreder.Sort();
-                foreach(int czerwonyKapturek in zOreder)
+                List<int> kolejność = new List<int>();
+                kolejność.Add(skin.Tracks.ZOrder);
+                kolejność.Add(skin.Artist.ZOrder);
+                kolejność.Add(skin.Album.ZOrder);
+                kolejność.Add(skin.Case.ZOrder);
+                kolejność.Add(skin.Cover.ZOrder);
+                kolejność.Sort();
+                foreach(int zOrder in kolejność)
                 {
-                    if(czerwonyKapturek == skin.Cover.ZOrder)
+                    if(zOrder == skin.Cover.ZOrder)
                     {
                         string okładka = LosujOkładke(nazwaSkórki);
                         if (okładka != "")
@@ -494,13 +494,13 @@ namespace SlidingAlbums.Ustawienia
                             SlidingAlbums.factory.CreateImageFromFile(okładka, out ii);
                             // Top is shifted by the panel offset and one pixel up. The double
                             // values are cut to Int16 for drawing.
-                            g.DrawImageAlphaChannel(ii, Convert.ToInt16(skin.Cover.Margin), SlidingAlbums.offsetPanelu + Convert.ToInt16(skin.Cover.Top) - 1, (int)Convert.ToInt16(skin.Cover.Width), (int)Convert.ToInt16(skin.Cover.Height));
+                            g.DrawImageAlphaChannel(ii, Convert.ToInt16(skin.Cover.Margin), SlidingAlbums.offsetPanelu + Convert.ToInt16(skin.Cover.Top) - 1, Convert.ToInt16(skin.Cover.Width), Convert.ToInt16(skin.Cover.Height));
                         }
                     }
-                    else if (czerwonyKapturek == skin.Case.ZOrder)
+                    else if (zOrder == skin.Case.ZOrder)
                     {
                         SlidingAlbums.factory.CreateImageFromFile(Program.ProgramPath + @"\Skin\" + nazwaSkórki + @"\Case.png", out ii);
-                        g.DrawImageAlphaChannel(ii, Convert.ToInt16(skin.Case.Margin), SlidingAlbums.offsetPanelu + Convert.ToInt16(skin.Case.Top) - 1, (int)Convert.ToInt16(skin.Case.Width), (int)Convert.ToInt16(skin.Case.Height));
+                        g.DrawImageAlphaChannel(ii, Convert.ToInt16(skin.Case.Margin), SlidingAlbums.offsetPanelu + Convert.ToInt16(skin.Case.Top) - 1, Convert.ToInt16(skin.Case.Width), Convert.ToInt16(skin.Case.Height));
                     }
                 }
 
@@ -538,8 +538,8 @@ namespace SlidingAlbums.Ustawienia
             {
                 if (System.IO.File.Exists(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"))
                 {
-                    Bitmap dupa = new Bitmap(File.OpenRead(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"));
-                    this.SkinPreview.Image = dupa;
+                    Bitmap podgląd = new Bitmap(File.OpenRead(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"));
+                    this.SkinPreview.Image = podgląd;
                 }
             }
             else if (PrzyciskPodglądNaŻywo.Checked)
@@ -550,11 +550,11 @@ namespace SlidingAlbums.Ustawienia
                 // Sizes are captured on the UI thread before the worker starts.
                 Size rozmiar = new Size(base.Bounds.Width, base.Bounds.Height);
                 Size rozmiarPodglądu = new Size(SkinPreview.Width, SkinPreview.Height);
-                Thread dupa = new Thread(delegate()
+                Thread wątek = new Thread(delegate()
                                                {
                                                    GenerujPodgląd(tmp, rozmiar, rozmiarPodglądu);
                                                });
-                dupa.Start();
+                wątek.Start();
 
             }
         }
@@ -579,15 +579,15 @@ namespace SlidingAlbums.Ustawienia
             if (szerokośćEkranu > wysokośćEkranu)
                 landScapeOrPortrait = "Landscape";
             else landScapeOrPortrait = "Portrait";
-            List<int> zOreder = new List<int>();
-            zOreder.Add(skin.Tracks.ZOrder);
-            zOreder.Add(skin.Artist.ZOrder);
-            zOreder.Add(skin.Album.ZOrder);
-            zOreder.Add(skin.Case.ZOrder);
-            zOreder.Add(skin.Cover.ZOrder);
+            List<int> kolejność = new List<int>();
+            kolejność.Add(skin.Tracks.ZOrder);
+            kolejność.Add(skin.Artist.ZOrder);
+            kolejność.Add(skin.Album.ZOrder);
+            kolejność.Add(skin.Case.ZOrder);
+            kolejność.Add(skin.Cover.ZOrder);
             // Elements are written in ascending ZOrder, so the later ones are layered over the
             // earlier ones.
-            zOreder.Sort();
+            kolejność.Sort();
 
             if (!Directory.Exists(Program.ProgramPath + @"\CHome"))
                 Directory.CreateDirectory(Program.ProgramPath + @"\CHome");
@@ -603,9 +603,9 @@ namespace SlidingAlbums.Ustawienia
             sw.WriteLine("<Layer ID=\"Page\" Clip=\"False\">");
 
 
-            foreach (int plugin in zOreder)
+            foreach (int zOrder in kolejność)
             {
-                if (plugin == skin.Case.ZOrder)
+                if (zOrder == skin.Case.ZOrder)
                 {
                     // Numbers are written with "." as the separator. ToString uses the current
                     // culture, and the culture's separator is swapped back, matching the
@@ -618,7 +618,7 @@ namespace SlidingAlbums.Ustawienia
                         "\" />";
                     sw.WriteLine(prostokat);
                 }
-                else if (plugin == skin.Cover.ZOrder)
+                else if (zOrder == skin.Cover.ZOrder)
                 {
                     string okładka = "	<Image ID=\"SlidingCover\" Left=\"" + skin.Cover.Margin.ToString().Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator, ".") +
                         "\" Top=\"" + skin.Cover.Top.ToString().Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator, ".") +
@@ -628,7 +628,7 @@ namespace SlidingAlbums.Ustawienia
                         "\" />";
                     sw.WriteLine(okładka);
                 }
-                else if (plugin == skin.Tracks.ZOrder)
+                else if (zOrder == skin.Tracks.ZOrder)
                 {
                     string tekst = "	<Text ID=\"SlidingTracks\" Left=\"" + skin.Tracks.Margin.ToString().Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator, ".") +
                         "\" Top=\"" + skin.Tracks.Top.ToString().Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator, ".") +
@@ -648,7 +648,7 @@ namespace SlidingAlbums.Ustawienia
                     tekst = "	</Text>";
                     sw.WriteLine(tekst);
                 }
-                else if (plugin == skin.Artist.ZOrder)
+                else if (zOrder == skin.Artist.ZOrder)
                 {
                     string tekst = "	<Text ID=\"SlidingArtist\" Left=\"" + skin.Artist.Margin.ToString().Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator, ".") +
                         "\" Top=\"" + skin.Artist.Top.ToString().Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator, ".") +
@@ -668,7 +668,7 @@ namespace SlidingAlbums.Ustawienia
                     tekst = "	</Text>";
                     sw.WriteLine(tekst);
                 }
-                else if (plugin == skin.Album.ZOrder)
+                else if (zOrder == skin.Album.ZOrder)
                 {
                     string tekst = "	<Text ID=\"SlidingAlbum\" Left=\"" + skin.Album.Margin.ToString().Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator, ".") +
                         "\" Top=\"" + skin.Album.Top.ToString().Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator, ".") +
@@ -696,11 +696,11 @@ namespace SlidingAlbums.Ustawienia
             // 68.
             sw.WriteLine("<Layer ID=\"SlidingAlbumsCondensed\" Width=\"" + szerokośćEkranu + "\" Height=\"" + (34 * SlidingAlbums.mnożnikDPI) + "\" Visible=\"False\">");
             sw.WriteLine("<Layer ID=\"Page\">");
-            int fntsise = 10;
+            int rozmiarCzcionki = 10;
             // At 192 DPI the label font is 18; at every other DPI it is 10.
             if (CurrentAutoScaleDimensions.Height == 192)
-            fntsise = 18;
-            sw.WriteLine("<Text ID=\"PluginLabel\" Left=\"" + (10 * SlidingAlbums.mnożnikDPI) + "\" Top=\"" + (4 * SlidingAlbums.mnożnikDPI) + "\" Width=\"" + (280 * SlidingAlbums.mnożnikDPI) + "\" Height=\"" + (34 * SlidingAlbums.mnożnikDPI) + "\" FontFamily=\"Segoe UI\" FontSize=\"" + fntsise + "\" FontStyle=\"Regular\" Wrap=\"False\" Trimming=\"EllipsisCharacter\" VerticalAlignment=\"Top\" InnerTextType=\"Resource\" Text=\"cmhomeres.dll,1025\">");
+            rozmiarCzcionki = 18;
+            sw.WriteLine("<Text ID=\"PluginLabel\" Left=\"" + (10 * SlidingAlbums.mnożnikDPI) + "\" Top=\"" + (4 * SlidingAlbums.mnożnikDPI) + "\" Width=\"" + (280 * SlidingAlbums.mnożnikDPI) + "\" Height=\"" + (34 * SlidingAlbums.mnożnikDPI) + "\" FontFamily=\"Segoe UI\" FontSize=\"" + rozmiarCzcionki + "\" FontStyle=\"Regular\" Wrap=\"False\" Trimming=\"EllipsisCharacter\" VerticalAlignment=\"Top\" InnerTextType=\"Resource\" Text=\"cmhomeres.dll,1025\">");
             sw.WriteLine("<TextStage TextOffsetType=\"TextOffsetDropBottomRight\" Color=\"#FFFFFFFF\" TextOffset=\"1\" BlurFactor=\"3\" />");
             sw.WriteLine("<TextStage TextOffsetType=\"TextOffsetNone\" Color=\"#FFFFFFFF\" />\n</Text>\n</Layer>\n</Layer>\n</layout>");
             sw.WriteLine("</plugin>");
@@ -1180,8 +1180,8 @@ namespace SlidingAlbums.Ustawienia
             {
                 if (System.IO.File.Exists(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"))
                 {
-                    Bitmap dupa = new Bitmap(File.OpenRead(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"));
-                    this.SkinPreview.Image = dupa;
+                    Bitmap podgląd = new Bitmap(File.OpenRead(Program.ProgramPath + @"\Skin\" + tmp + @"\Preview.png"));
+                    this.SkinPreview.Image = podgląd;
                 }
                 // A collection is forced after loading the full-size Preview.png, so the replaced
                 // image's memory can be reclaimed.
@@ -1192,11 +1192,11 @@ namespace SlidingAlbums.Ustawienia
                 ComboSkin.Enabled = false;
                 Size rozmiar = new Size(base.Bounds.Width, base.Bounds.Height);
                 Size rozmiarPodglądu = new Size(SkinPreview.Width, SkinPreview.Height);
-                Thread dupa = new Thread(delegate()
+                Thread wątek = new Thread(delegate()
                 {
                     GenerujPodgląd(tmp, rozmiar, rozmiarPodglądu);
                 });
-                dupa.Start();
+                wątek.Start();
 
             }
         }
@@ -1236,33 +1236,33 @@ namespace SlidingAlbums.Ustawienia
             // makes the division below throw.
             if (skin.Info.Width > skin.Info.Height) mniejszaSzerokość = skin.Info.Height;
             else mniejszaSzerokość = skin.Info.Width;
-            int offset = 0;
-            if (szerokośćEkranu > wysokośćEkranu) offset = wysokośćEkranu;
-            else offset = szerokośćEkranu;
+            int mniejszyBokEkranu = 0;
+            if (szerokośćEkranu > wysokośćEkranu) mniejszyBokEkranu = wysokośćEkranu;
+            else mniejszyBokEkranu = szerokośćEkranu;
             //178 / 240
-            int gdyMnożnik = offset / mniejszaSzerokość;
-            SlidingAlbums.mnożnikDPI = gdyMnożnik;
+            int mnożnik = mniejszyBokEkranu / mniejszaSzerokość;
+            SlidingAlbums.mnożnikDPI = mnożnik;
             // Only sizes and tops are multiplied; margins are derived afterward from the scaled
             // width.
-            skin.Case.Width *= gdyMnożnik;
-            skin.Case.Height *= gdyMnożnik;
-            skin.Case.Top *= gdyMnożnik;
+            skin.Case.Width *= mnożnik;
+            skin.Case.Height *= mnożnik;
+            skin.Case.Top *= mnożnik;
             skin.Case.Margin = Helpers.Wycentrowanie(skin.Case.Align, skin.Info.Width, szerokośćEkranu, skin.Case.Width, skin.Case.Margin);
-            skin.Cover.Width *= gdyMnożnik;
-            skin.Cover.Height *= gdyMnożnik;
-            skin.Cover.Top *= gdyMnożnik;
+            skin.Cover.Width *= mnożnik;
+            skin.Cover.Height *= mnożnik;
+            skin.Cover.Top *= mnożnik;
             skin.Cover.Margin = Helpers.Wycentrowanie(skin.Cover.Align, skin.Info.Width, szerokośćEkranu, skin.Cover.Width, skin.Cover.Margin);
-            skin.Artist.Height *= gdyMnożnik;
-            skin.Artist.Top *= gdyMnożnik;
-            skin.Artist.Width *= gdyMnożnik;
+            skin.Artist.Height *= mnożnik;
+            skin.Artist.Top *= mnożnik;
+            skin.Artist.Width *= mnożnik;
             skin.Artist.Margin = Helpers.Wycentrowanie(skin.Artist.Align, skin.Info.Width, szerokośćEkranu, skin.Artist.Width, skin.Artist.Margin);
-            skin.Album.Height *= gdyMnożnik;
-            skin.Album.Top *= gdyMnożnik;
-            skin.Album.Width *= gdyMnożnik;
+            skin.Album.Height *= mnożnik;
+            skin.Album.Top *= mnożnik;
+            skin.Album.Width *= mnożnik;
             skin.Album.Margin = Helpers.Wycentrowanie(skin.Album.Align, skin.Info.Width, szerokośćEkranu, skin.Album.Width, skin.Album.Margin);
-            skin.Tracks.Height *= gdyMnożnik;
-            skin.Tracks.Top *= gdyMnożnik;
-            skin.Tracks.Width *= gdyMnożnik;
+            skin.Tracks.Height *= mnożnik;
+            skin.Tracks.Top *= mnożnik;
+            skin.Tracks.Width *= mnożnik;
             skin.Tracks.Margin = Helpers.Wycentrowanie(skin.Tracks.Align, skin.Info.Width, szerokośćEkranu, skin.Tracks.Width, skin.Tracks.Margin);
         }
 
