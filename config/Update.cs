@@ -198,35 +198,35 @@ namespace config
 			label1.Visible = true;
 			
 			//Dodanie kluczy
-            RegistryKey rejestr_none1 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true);
+            RegistryKey rejestr_chome = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true);
             // The subkey must exist before it is opened for writing below. CreateSubKey also opens
             // an existing key, so a second run overwrites the values set here rather than failing.
-            rejestr_none1.CreateSubKey(LocName);
-			rejestr_none1.Close();
-			RegistryKey rejestr_none2 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums", true);
+            rejestr_chome.CreateSubKey(LocName);
+			rejestr_chome.Close();
+			RegistryKey rejestr_panelu = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums", true);
 			// The subkey name comes from the same constant as the "Pages" value, so the page named
 			// in that value is the one created here.
-			RegistryKey Page = rejestr_none2.CreateSubKey(Pages);
+			RegistryKey Page = rejestr_panelu.CreateSubKey(Pages);
 			
 			//Dodawanie wartości kluczom
 			{
-            rejestr_none2.SetValue("CONDENSEDTITLE", CONDENSEDTITLE);
-            rejestr_none2.SetValue(GUID, GUIDMAIN(), RegistryValueKind.String);
-            rejestr_none2.SetValue("ICONPATHS", ICONPATHS, RegistryValueKind.String);
-            rejestr_none2.SetValue("LocName", LocName, RegistryValueKind.String);
-            rejestr_none2.SetValue("Pages", Pages, RegistryValueKind.String);
-            rejestr_none2.SetValue("Disabled", 0, RegistryValueKind.DWord);
-            rejestr_none2.SetValue("DisablePageCounter", 0, RegistryValueKind.DWord);
-            rejestr_none2.SetValue("DataSource", @"Software\Microsoft\CHome\SlidingAlbums", RegistryValueKind.String);
-            rejestr_none2.SetValue("Updated", 0, RegistryValueKind.DWord);
-            rejestr_none2.SetValue("Layout", LocName, RegistryValueKind.String);
-			rejestr_none2.Close();
-            RegistryKey rejestr_none3 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums", true);
-            rejestr_none3.CreateSubKey("CondensedPage");
-            rejestr_none3.Close();
-            RegistryKey rejestr_none4 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums\CondensedPage", true);
-            rejestr_none4.SetValue("PluginLabel", LocName);
-            rejestr_none4.Close();
+            rejestr_panelu.SetValue("CONDENSEDTITLE", CONDENSEDTITLE);
+            rejestr_panelu.SetValue(GUID, GUIDMAIN(), RegistryValueKind.String);
+            rejestr_panelu.SetValue("ICONPATHS", ICONPATHS, RegistryValueKind.String);
+            rejestr_panelu.SetValue("LocName", LocName, RegistryValueKind.String);
+            rejestr_panelu.SetValue("Pages", Pages, RegistryValueKind.String);
+            rejestr_panelu.SetValue("Disabled", Disabled, RegistryValueKind.DWord);
+            rejestr_panelu.SetValue("DisablePageCounter", DisablePageCounter, RegistryValueKind.DWord);
+            rejestr_panelu.SetValue("DataSource", @"Software\Microsoft\CHome\SlidingAlbums", RegistryValueKind.String);
+            rejestr_panelu.SetValue("Updated", 0, RegistryValueKind.DWord);
+            rejestr_panelu.SetValue("Layout", LocName, RegistryValueKind.String);
+			rejestr_panelu.Close();
+            RegistryKey rejestr_panelu2 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums", true);
+            rejestr_panelu2.CreateSubKey("CondensedPage");
+            rejestr_panelu2.Close();
+            RegistryKey rejestr_condensed = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome\SlidingAlbums\CondensedPage", true);
+            rejestr_condensed.SetValue("PluginLabel", LocName);
+            rejestr_condensed.Close();
 			Page.SetValue(ACTIONURL, określ_ścieżkę(), RegistryValueKind.String);
 			Page.SetValue(Default, Default1, RegistryValueKind.String);
 			Page.SetValue(GUID, GUID1, RegistryValueKind.String);
@@ -246,21 +246,21 @@ namespace config
 			Page.SetValue(SK2URL, określ_ścieżkę(), RegistryValueKind.String);
 			Page.SetValue(TEXT1, TEXT11, RegistryValueKind.String);
 			Page.Close();
-			rejestr_none2.Close();
+			rejestr_panelu.Close();
 			} //rejestrowanie kluczy
 
             // ścieżka is the whole semicolon-separated panel order with SlidingAlbums already
             // inserted. It replaces the previous order under both keys.
-            RegistryKey rejestr_none = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true);
-            rejestr_none.SetValue("Plugins", ścieżka);
-            rejestr_none.Close();
-            RegistryKey rejestr_none5 = Registry.LocalMachine.OpenSubKey(@"Security\CHome\DefaultSettings", true); //Windows Mobile Standard
-            if (rejestr_none5 != null)
+            RegistryKey rejestr_chome2 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true);
+            rejestr_chome2.SetValue("Plugins", ścieżka);
+            rejestr_chome2.Close();
+            RegistryKey rejestr_domyślnych = Registry.LocalMachine.OpenSubKey(@"Security\CHome\DefaultSettings", true); //Windows Mobile Standard
+            if (rejestr_domyślnych != null)
             {
-                rejestr_none5.SetValue("Plugins", ścieżka);
-                rejestr_none5.Close();
+                rejestr_domyślnych.SetValue("Plugins", ścieżka);
+                rejestr_domyślnych.Close();
             }
-            rejestr_none.Close();
+            rejestr_chome2.Close();
 
 			label4.Visible = true;
 			label2.Visible = true;
@@ -329,7 +329,7 @@ namespace config
                 xmldoc.XmlResolver = null;
 
                 xmldoc.Load(ścieżkadopliku+@"\logo.plg");
-                XmlNodeList node = (XmlNodeList)xmldoc.GetElementsByTagName("position");
+                XmlNodeList node = xmldoc.GetElementsByTagName("position");
                 string position = indeks.ToString();
                 // Takes the first position element only. If there is none, node[0] is null and
                 // this line throws NullReferenceException. With the third list item chosen, indeks
@@ -361,11 +361,11 @@ namespace config
                 string[] AllFilesInDirectory = Directory.GetFiles(ścieżkadopliku.Replace("CHome", "") + @"\Addons", "*.slidaddon");
                 foreach (var item in AllFilesInDirectory)
                 {
-                    ProcessStartInfo sprawdzas_z_powrotem = new ProcessStartInfo(item, "");
-			        Process sprawdzas = new Process();
-                    sprawdzas.StartInfo = sprawdzas_z_powrotem;
-			        sprawdzas.Start();
-			        sprawdzas.WaitForExit();
+                    ProcessStartInfo start_dodatku = new ProcessStartInfo(item, "");
+			        Process dodatek = new Process();
+                    dodatek.StartInfo = start_dodatku;
+			        dodatek.Start();
+			        dodatek.WaitForExit();
                 }
                 if (File.Exists(ścieżkadopliku.Replace("CHome", "") + @"\Addons\junk.file"))
                 {

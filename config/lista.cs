@@ -73,9 +73,9 @@ namespace config
                 label1.Text = "To jest lista wszystkich dostępnych paneli Sliding Panel, które są ułożone kolumnami. Wybierz panel, pod którym zostanie dodany SlidingAlbums.";
                 this.Text = "Lista paneli";
             }
-            RegistryKey rejestr_none1 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true);
-            string t = Convert.ToString(rejestr_none1.GetValue("Plugins"));
-            string[] sub_keys = rejestr_none1.GetSubKeyNames();
+            RegistryKey rejestr_chome = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\CHome", true);
+            string t = Convert.ToString(rejestr_chome.GetValue("Plugins"));
+            string[] sub_keys = rejestr_chome.GetSubKeyNames();
             int a = 0;
             string suma = "";
             int licznik_znakow = 0;
@@ -121,7 +121,7 @@ namespace config
                     break;
                 }
             }
-            rejestr_none1.Close();
+            rejestr_chome.Close();
         }
         /// <summary>
         /// Rebuilds the order with SlidingAlbums right after the focused panel: {A, B, C} with

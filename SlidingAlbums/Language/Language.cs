@@ -10,7 +10,7 @@ using System.Text;
 namespace SlidingAlbums.Language
 {
 	/// <summary>
-	/// Description of Language.
+	/// Reads a language file into the texts of the classes beside it.
 	/// </summary>
 	public static class Language
 	{	

@@ -11,7 +11,7 @@ using SlidingAlbums.Language;
 namespace SlidingAlbums.Ustawienia
 {
 	/// <summary>
-	/// Description of ChooseLang.
+	/// Language settings: the folders under Lang, the chosen one previewed on the panel; Save stores it.
 	/// </summary>
 	public class ChooseLang : System.Windows.Forms.Form
 	{

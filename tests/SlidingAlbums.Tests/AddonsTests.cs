@@ -5,7 +5,7 @@ using System.Reflection;
 using Microsoft.Win32;
 using Xunit;
 
-/// <summary>SlidingAddons.exe: the .slidaddon association and installing packages (issue 10).</summary>
+/// <summary>SlidingAddons.exe: the .slidaddon association and installing packages.</summary>
 public class AddonsTests : IDisposable
 {
     // Loaded from the device, as the association's command line runs it there.

@@ -7,7 +7,7 @@ using System.Xml;
 using Microsoft.Win32;
 using Xunit;
 
-/// <summary>CHome\config.exe: the panel list and adding the panel to the home screen (issue 9).</summary>
+/// <summary>CHome\config.exe: the panel list and adding the panel to the home screen.</summary>
 public class ConfigTests
 {
     // Loaded from the device, so that it finds its logo.plg and the installer beside itself.

@@ -13,7 +13,7 @@ using Mono.Data.Sqlite;
 using SlidingAlbums;
 using Xunit;
 
-/// <summary>Update database (issue 5) and Create lists with the sliding panel's pages (issue 4).</summary>
+/// <summary>Update database and Create lists with the sliding panel's pages.</summary>
 public class PanelTests
 {
     const string PanelKey = @"Software\Microsoft\CHome\SlidingAlbums";

@@ -8,7 +8,7 @@ using SlidingAlbums;
 using SlidingAlbums.Ustawienia;
 using Xunit;
 
-/// <summary>Settings: Player (issue 7), Skin, Language and General (issue 8).</summary>
+/// <summary>Settings: Player, Skin, Language and General.</summary>
 public class SettingsTests
 {
     public SettingsTests() { PanelTests.EmptyDevice(); }

@@ -9,7 +9,7 @@ using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 
-/// <summary>Check update: the update client against the update server stand-in (issue 6).</summary>
+/// <summary>Check update: the update client against the update server stand-in.</summary>
 public class UpdateTests : IDisposable
 {
     readonly string packages = Path.Combine(Path.GetTempPath(), "sa-packages-" + Guid.NewGuid().ToString("N"));
