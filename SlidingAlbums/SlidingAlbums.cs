@@ -38,7 +38,7 @@ namespace SlidingAlbums
         public PanelAddons panelAddons;
 
         public delegate void BazaUaktualnionaD();
-        public delegate void WłączMenuDDD();
+        public delegate void WłączMenu2D();
         public delegate bool WłączMenuD(bool ustaw_stan);
         public delegate void LogoProgramuD();
         public delegate void ZanikanieD(int runda);
@@ -480,7 +480,7 @@ namespace SlidingAlbums
         /// </summary>
         private void WłączMenu()
         {
-            WłączMenuDDD w = new WłączMenuDDD(WłączMenu2);
+            WłączMenu2D w = new WłączMenu2D(WłączMenu2);
             this.Invoke(w);
             ZanikanieD k = new ZanikanieD(Zanikanie);
             for (int i = 0; i < 3; i++)

@@ -71,7 +71,7 @@ namespace SlidingAlbums.Ustawienia
         //Trochę chamskie, ale działa! :D
         private delegate void OdświeżPodglądD(int procent, string status);
         private delegate void ZanikanieDelegate();
-        private delegate void ComboBoxItem(bool ustawstan);
+        private delegate void UstawStanZmieniarkiD(bool ustawstan);
         private delegate void ZmieńObrazekPodgląduD(System.Drawing.Bitmap bmp);
 
         /// <summary>
@@ -513,16 +513,16 @@ namespace SlidingAlbums.Ustawienia
                 // Both the image swap and the unlock go through Invoke because this runs on a
                 // worker thread.
                 SkinPreview.Invoke(dlgt, tab);
-                ComboBoxItem dltg2 = new ComboBoxItem(UstawStanZmieniarki);
+                UstawStanZmieniarkiD dlgt2 = new UstawStanZmieniarkiD(UstawStanZmieniarki);
                 object[] tab2 = new object[] { true };
-                ComboSkin.Invoke(dltg2, tab2);
+                ComboSkin.Invoke(dlgt2, tab2);
                 // Remembers which skin the live preview currently shows.
                 wybrany = nazwaSkórki;
             }
             catch 
             {
                 if (!IsDisposed)
-                    ComboSkin.Invoke(new ComboBoxItem(UstawStanZmieniarki), new object[] { true });
+                    ComboSkin.Invoke(new UstawStanZmieniarkiD(UstawStanZmieniarki), new object[] { true });
             }
         }
 
